@@ -536,7 +536,7 @@ public class GameBase : GameSettings
 	/// is set, a body matching a known server error. Only the transport error shows the connection
 	/// message.
 	/// </summary>
-	public bool CheckWWError(UnityWebRequest www, Custom.DebugType _debugType, bool showMsg = true, bool includeServerError = true)
+	public bool CheckWWError(UnityWebRequest www, Custom.DebugType _debugType = Custom.DebugType.None, bool showMsg = true, bool includeServerError = true)
 	{
 		if (www.isError)
 		{
@@ -611,7 +611,7 @@ public class GameBase : GameSettings
 	/// Fails on a bad token, a missing bundle key, or a bundle value different from this app's
 	/// identifier. A null data dictionary throws here.
 	/// </summary>
-	public bool CheckServerHandshake(ref ServerResponse _serverResponse, Custom.DebugType _debugType)
+	public bool CheckServerHandshake(ref ServerResponse _serverResponse, Custom.DebugType _debugType = Custom.DebugType.None)
 	{
 		if (!_serverResponse.CheckToken(serverSignature))
 		{

@@ -1,0 +1,107 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// A round's states: Intro while the start countdown runs, Started while driving, then Finished
+/// when the laps were driven, or LOST when the round ended before that.
+/// </summary>
+public enum LevelState
+{
+	Intro,
+	Started,
+	Finished,
+	LOST,
+}
+
+/// <summary>
+/// What the round ended with.
+/// </summary>
+[Serializable]
+public class LevelResults
+{
+	public float positionScore;
+} // end public class
+
+/// <summary>
+/// Runs the race round: starts it after the countdown, ends it when the player has driven the
+/// laps, lets a lost round be continued, and keeps the results.
+/// </summary>
+public class LevelManager : MonoBehaviour
+{
+	public static LevelManager Instance;
+
+	public LevelState levelState = LevelState.Intro;
+	public LevelResults results = new LevelResults();
+	// Set once the free (rewarded video) continue is gone: the next continue is paid.
+	public bool isContinuePayable;
+
+	private float countDown;
+
+	public bool isPlayingState
+	{
+		get { return levelState == LevelState.Started; }
+	}
+
+	// Drifts count only while playing.
+	public bool isDrifting
+	{
+		get { return isPlayingState && CachedComponents.Instance.vehicleController.isDrifting; }
+	}
+
+	private bool lapsDriven
+	{
+		get
+		{
+			int laps = GameManager.Instance.levelLaps;
+			return laps > 0 && CachedComponents.Instance.playerTrackingInfo.progress >= CachedComponents.Instance.trackLength * laps;
+		}
+	}
+
+	void Awake ()
+	{
+		Instance = this;
+	} // end private void
+
+	void Start ()
+	{
+		countDown = GameManager.Instance.levelCountDownTimer;
+	} // end private void
+
+	void Update ()
+	{
+		if (levelState == LevelState.Intro)
+		{
+			countDown -= Time.deltaTime;
+			if (countDown <= 0f)
+				levelState = LevelState.Started;
+		} // end if
+		else if (isPlayingState && lapsDriven)
+			GameFinished ();
+	} // end private void
+
+	/// <summary>
+	/// Ends the round and keeps the player's position. A round with laps to drive that ends before
+	/// they are driven is lost.
+	/// </summary>
+	public void GameFinished ()
+	{
+		if (!isPlayingState)
+			return;
+		results.positionScore = CachedComponents.Instance.playerTrackingInfo.GetPosScore ();
+		levelState = GameManager.Instance.levelLaps > 0 && !lapsDriven ? LevelState.LOST : LevelState.Finished;
+	} // end public void
+
+	/// <summary>
+	/// A lost round goes on where it stopped.
+	/// </summary>
+	public void ContinueGame ()
+	{
+		if (levelState == LevelState.LOST)
+			levelState = LevelState.Started;
+	} // end public void
+
+	public void SwitchContinueToPayable ()
+	{
+		isContinuePayable = true;
+	} // end public void
+} // end public class

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the scroll view that nested LockScrollViews pass their drags to.
+/// </summary>
+public class UIParentScrollView : MonoBehaviour
+{
+} // end public class

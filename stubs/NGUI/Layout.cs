@@ -1,0 +1,87 @@
+// Stand-in for NGUI layout: UIPanel, UIDrawCall.Clipping, UIScrollView, UIDragScrollView, UIGrid, UICenterOnChild.
+using UnityEngine;
+
+public class UIDrawCall
+{
+	public enum Clipping { None, SoftClip }
+}
+
+public class UIPanel : MonoBehaviour
+{
+	public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
+	public Transform cachedTransform { get { return transform; } }
+	public GameObject cachedGameObject { get { return gameObject; } }
+}
+
+public class UIScrollView : MonoBehaviour
+{
+	public enum Movement { Horizontal, Vertical }
+	public Movement movement = Movement.Horizontal;
+	public bool canMoveHorizontally { get { return movement == Movement.Horizontal; } }
+	public bool canMoveVertically { get { return movement == Movement.Vertical; } }
+}
+
+public class UIDragScrollView : MonoBehaviour
+{
+	public UIScrollView scrollView;
+}
+
+// As NGUI: Start, or setting repositionNow, lays the active children out once, then the grid disables itself.
+public class UIGrid : MonoBehaviour
+{
+	public enum Arrangement { Horizontal, Vertical }
+	public Arrangement arrangement = Arrangement.Horizontal;
+	public float cellWidth = 200f;
+	public float cellHeight = 200f;
+
+	public bool repositionNow
+	{
+		set { if (value) enabled = true; }
+	}
+
+	private void Start() { Reposition(); enabled = false; }
+	private void Update() { Reposition(); enabled = false; }
+
+	public void Reposition()
+	{
+		int n = 0;
+		for (int i = 0; i < transform.childCount; i++)
+		{
+			Transform t = transform.GetChild(i);
+			if (!t.gameObject.activeSelf)
+				continue;
+			float z = t.localPosition.z;
+			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(n * cellWidth, 0f, z) : new Vector3(0f, -n * cellHeight, z);
+			n++;
+		}
+	}
+}
+
+public class UICenterOnChild : MonoBehaviour
+{
+	public delegate void OnCenterCallback(GameObject centeredObject);
+	public OnCenterCallback onCenter;
+	public float springStrength = 8f;
+	public GameObject centeredObject;
+
+	// Springs the parent panel so the target sits at the panel's origin, along the axes its scroll view moves.
+	public void CenterOn(Transform target)
+	{
+		UIPanel panel = GetComponentInParent<UIPanel>();
+		if (target != null && panel != null)
+		{
+			Transform pt = panel.cachedTransform;
+			Vector3 offset = pt.InverseTransformPoint(target.position);
+			UIScrollView sv = panel.GetComponent<UIScrollView>();
+			if (sv != null && !sv.canMoveHorizontally)
+				offset.x = 0f;
+			if (sv != null && !sv.canMoveVertically)
+				offset.y = 0f;
+			offset.z = 0f;
+			SpringPanel.Begin(panel.cachedGameObject, pt.localPosition - offset, springStrength);
+		}
+		centeredObject = target != null ? target.gameObject : null;
+		if (onCenter != null)
+			onCenter(centeredObject);
+	}
+}

@@ -1,0 +1,74 @@
+// Stand-in for NGUI widgets: UIWidget, UILabel, UISprite, UITexture, UIAtlas, UIButton, UILocalize.
+using System.Collections.Generic;
+using UnityEngine;
+
+public class UIWidget : MonoBehaviour { }
+
+public class UILabel : UIWidget
+{
+	public string text = "";
+}
+
+public class UISprite : UIWidget
+{
+	public UIAtlas atlas;
+	public string spriteName;
+	public float fillAmount = 1f;
+}
+
+public class UITexture : UIWidget
+{
+	public Texture mainTexture;
+}
+
+// The host fills spriteNames from the game's data.
+public class UIAtlas : MonoBehaviour
+{
+	public List<string> spriteNames = new List<string>();
+
+	public List<string> GetListOfSprites()
+	{
+		return spriteNames;
+	}
+}
+
+public class UIButton : MonoBehaviour
+{
+	public Color hover = Color.white;
+	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+	[SerializeField] private Color mDefaultColor = Color.white;
+	[SerializeField] private bool mIsEnabled = true;
+	private Color mStartingColor;
+	private bool mInit;
+
+	public bool isEnabled
+	{
+		get { return mIsEnabled; }
+		set { mIsEnabled = value; }
+	}
+
+	public Color defaultColor
+	{
+		get { Init(); return mDefaultColor; }
+		set { Init(); mDefaultColor = value; }
+	}
+
+	// As NGUI: back to the color the button started with.
+	public void ResetDefaultColor()
+	{
+		defaultColor = mStartingColor;
+	}
+
+	private void Init()
+	{
+		if (mInit)
+			return;
+		mInit = true;
+		mStartingColor = mDefaultColor;
+	}
+}
+
+public class UILocalize : MonoBehaviour
+{
+	public string key;
+}
