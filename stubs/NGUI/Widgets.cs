@@ -41,6 +41,16 @@ public class UIButton : MonoBehaviour
 	private Color mStartingColor;
 	private bool mInit;
 
+	// The methods the editor wired to the button; NGUI runs them on a click while it is enabled.
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+
+	private void OnClick()
+	{
+		if (isEnabled)
+			foreach (EventDelegate d in onClick)
+				d.Execute();
+	}
+
 	public bool isEnabled
 	{
 		get { return mIsEnabled; }
