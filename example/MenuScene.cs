@@ -56,6 +56,9 @@ public static partial class Host
 		GameObject popUpPanel = Obj("PopUpPanel", popUp, false);
 		Add<PopUpMsg>(popUp, "panel", popUpPanel, "titleLabel", Label("PopUpTitle", popUpPanel), "msgLabel", Label("PopUpText", popUpPanel),
 			"yesButton", PopUpButton("Yes", popUpPanel, true), "noButton", PopUpButton("No", popUpPanel, false));
+		GameObject loading = Obj("LoadingOverlay", uiRoot);
+		GameObject loadingPanel = Obj("LoadingPanel", loading, false);
+		Add<LoadingOverlay>(loading, "panel", loadingPanel, "titleLabel", Label("LoadingTitle", loadingPanel));
 		return uiRoot;
 	}
 
@@ -106,7 +109,7 @@ public static partial class Host
 	/// <summary>
 	/// A CreateNodeList of that kind, with a node prefab holding a CreatedListNode and a child.
 	/// </summary>
-	static void List(string name, GameObject parent, CreateNodeList.NodeType type)
+	static void List(string name, GameObject parent, CreateNodeList.NodeType type, bool reCreate = false)
 	{
 		GameObject list = Obj(name, parent);
 		Obj("Grid", list).AddComponent<UIGrid>();
@@ -117,7 +120,7 @@ public static partial class Host
 		node.AddComponent<CreatedListNode>();
 		GameObject empty = Obj(name + "Empty", list, false);
 		Add<UILocalize>(empty, "key", "no_objects");
-		Add<CreateNodeList>(list, "prefab", node, "nodeType", type, "noObjectMsg", empty);
+		Add<CreateNodeList>(list, "prefab", node, "nodeType", type, "noObjectMsg", empty, "reCreate", reCreate);
 	}
 
 	static void BuildMenu()
@@ -129,8 +132,8 @@ public static partial class Host
 		MenuManager menuManager = menu.AddComponent<MenuManager>();
 		GameObject baseBg = Obj("BaseBg", menu);
 		GameObject header = Obj("Header", menu, false);
-		Add<UILocalize>(Obj("Title", header), "key", "Main Menu").gameObject.AddComponent<MenuTitle>();
-		GameObject back = Button("Back", header);
+		Add<UILocalize>(Obj("Title", menu), "key", "Main Menu").gameObject.AddComponent<MenuTitle>();
+		GameObject back = Button("Back", menu);
 		back.AddComponent<MenuGoBackButton>();
 		GameObject mainHeader = Obj("MainHeader", menu, false);
 		GameObject mesajButon = Button("MesajButon", mainHeader);
@@ -174,8 +177,8 @@ public static partial class Host
 
 		foreach (string mode in new[] { "Asphalt", "Offroad", "Rally" })
 			Add<SelectGameModeButton>(Button(mode + "Button", modes.menuTree.gameObject), "mode", mode, "windowUI", tracks.menuTree.GetComponent<WindowUI>());
-		Add<SelectGameModeButton>(Button("ChallengeButton", modes.menuTree.gameObject), "mode", "Challenge", "windowUI", challenges.menuTree.GetComponent<WindowUI>());
-		List("TrackList", tracks.menuTree.gameObject, CreateNodeList.NodeType.Track);
+		Add<SelectGameModeButton>(Button("ChallengeButton", mainPanel), "mode", "Challenge", "windowUI", challenges.menuTree.GetComponent<WindowUI>());
+		List("TrackList", tracks.menuTree.gameObject, CreateNodeList.NodeType.Track, true);
 		Button("TracksGarageButton", tracks.menuTree.gameObject, menuManager, "GoToGarage");
 		List("ModeList", modes.menuTree.gameObject, CreateNodeList.NodeType.Mode);
 		List("MyChallengeList", challenges.menuTree.gameObject, CreateNodeList.NodeType.MyChallenges);
@@ -189,6 +192,7 @@ public static partial class Host
 		List("GenderList", profile.menuTree.gameObject, CreateNodeList.NodeType.Gender);
 		List("FriendList", friends.menuTree.gameObject, CreateNodeList.NodeType.Friend);
 		List("NewGameList", friends.menuTree.gameObject, CreateNodeList.NodeType.NewGame);
+		List("ProductList", friends.menuTree.gameObject, CreateNodeList.NodeType.StoreProduct, true);
 		OptionsPanel(options.menuTree.gameObject);
 		StorePanel(store.menuTree.gameObject);
 		GameObject sync = Obj("Sync", menu, false);
@@ -247,7 +251,8 @@ public static partial class Host
 		scrollView.AddComponent<UIScrollView>();
 		scrollView.AddComponent<ResetScrollView>();
 		GameObject grid = Obj("StoreGrid", scrollView);
-		grid.AddComponent<UIGrid>();
+		// Sorted by name: the packs ("0 Product", ...) come before the free offers ("Free...").
+		Add<UIGrid>(grid, "sorting", UIGrid.Sorting.Alphabetic);
 		FreeProductNode[] frees = Enum.GetValues<FreeOperation>().Select(type =>
 		{
 			GameObject free = Button("Free" + type, grid);
@@ -317,6 +322,7 @@ public static partial class Host
 		Add<GarageVehicleUpgradeInfo>(upgrade, "nextLevelNum", Label("NextLevel", upgrade));
 		GameObject specs = Obj("Specs", controls);
 		GarageVehicleSpecs garageSpecs = specs.AddComponent<GarageVehicleSpecs>();
+		Set(garage.GetComponent<GarageUIManager>(), "specs", garageSpecs);
 		Type style = typeof(GarageVehicleSpecs).GetNestedType("GarageVehicleSpecStyle", BindingFlags.NonPublic);
 		foreach (string spec in new[] { "engine", "torque", "tire", "chasis" })
 		{

@@ -18,5 +18,8 @@ public static class Program
 			if (output.Length > 0)
 				Console.WriteLine(output);
 		}
+		// As Unity's player quits: the process ends with the threads the scripts started
+		// (TestNodejs2's reader is blocked in a read).
+		Environment.Exit(0);
 	}
 }

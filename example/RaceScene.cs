@@ -30,14 +30,14 @@ public static partial class Host
 		Car("AI2", 20f);
 		GameObject level = Obj("Level");
 		Add<CachedComponents>(level, "vehicleController", player, "waypoints", points);
-		level.AddComponent<LevelManager>();
 
 		GameObject rig = Obj("CameraRig");
 		GameObject pivot = Obj("PivotTilt", rig);
 		pivot.AddComponent<PivotVibration>();
 		Obj("Camera", pivot).AddComponent<Camera>().fieldOfView = 60f;
-		Add<VehicleCamera>(rig, "target", player.transform, "vehicleController", player,
-			"settings", new CameraSettings { smoothFollowPos = driverFront, frontViewPos = frontView, backViewPos = backView });
+		VehicleCamera vehicleCamera = Add<VehicleCamera>(rig, "target", player.transform, "vehicleController", player);
+		Add<LevelManager>(level, "vehicleCamera", vehicleCamera,
+			"cameraSettings", new CameraSettings { smoothFollowPos = driverFront, frontViewPos = frontView, backViewPos = backView });
 
 		GameObject trees = Obj("Trees");
 		GameObject sun = Obj("Light");

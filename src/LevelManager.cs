@@ -24,7 +24,8 @@ public class LevelResults
 
 /// <summary>
 /// Runs the race round: starts it after the countdown, ends it when the player has driven the
-/// laps, lets a lost round be continued, and keeps the results.
+/// laps, lets a lost round be continued, and keeps the results. The race camera is told of each
+/// step, and an ended round is added to the player's statistics.
 /// </summary>
 public class LevelManager : MonoBehaviour
 {
@@ -34,6 +35,9 @@ public class LevelManager : MonoBehaviour
 	public LevelResults results = new LevelResults();
 	// Set once the free (rewarded video) continue is gone: the next continue is paid.
 	public bool isContinuePayable;
+
+	[SerializeField] private VehicleCamera vehicleCamera;
+	[SerializeField] private CameraSettings cameraSettings;
 
 	private float countDown;
 
@@ -65,6 +69,8 @@ public class LevelManager : MonoBehaviour
 	void Start ()
 	{
 		countDown = GameManager.Instance.levelCountDownTimer;
+		vehicleCamera.DoCameraSettings (cameraSettings);
+		vehicleCamera.RoundInit ();
 	} // end private void
 
 	void Update ()
@@ -73,7 +79,10 @@ public class LevelManager : MonoBehaviour
 		{
 			countDown -= Time.deltaTime;
 			if (countDown <= 0f)
+			{
 				levelState = LevelState.Started;
+				vehicleCamera.RoundReady ();
+			} // end if
 		} // end if
 		else if (isPlayingState && lapsDriven)
 			GameFinished ();
@@ -81,15 +90,40 @@ public class LevelManager : MonoBehaviour
 
 	/// <summary>
 	/// Ends the round and keeps the player's position. A round with laps to drive that ends before
-	/// they are driven is lost.
+	/// they are driven is lost, and is over once it is finished again instead of continued.
 	/// </summary>
 	public void GameFinished ()
 	{
+		if (levelState == LevelState.LOST)
+		{
+			EndRound ();
+			return;
+		} // end if
 		if (!isPlayingState)
 			return;
 		results.positionScore = CachedComponents.Instance.playerTrackingInfo.GetPosScore ();
 		levelState = GameManager.Instance.levelLaps > 0 && !lapsDriven ? LevelState.LOST : LevelState.Finished;
+		if (levelState == LevelState.Finished)
+			EndRound ();
 	} // end public void
+
+	/// <summary>
+	/// Counts the round for the mode type: a cup for a finished 1st place, the best distance and
+	/// the overtakes; then saves the statistics and turns the camera to the finish view.
+	/// </summary>
+	void EndRound ()
+	{
+		PlayerStatistics statics = GameManager.Instance.statics;
+		ModeStatistics stats = statics.GetModeStatistics (GameManager.Instance.currentGameMode);
+		TrackingInfo player = CachedComponents.Instance.playerTrackingInfo;
+		statics.totalPlayed++;
+		if (levelState == LevelState.Finished && results.positionScore == 1f)
+			stats.totalCups++;
+		stats.bestDistance = Math.Max (stats.bestDistance, player.progress);
+		stats.totalOvertake += player.overtakes;
+		ES2.Save (statics, Db.playerStatistics);
+		vehicleCamera.RoundFinished ();
+	} // end private void
 
 	/// <summary>
 	/// A lost round goes on where it stopped.

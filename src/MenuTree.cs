@@ -24,9 +24,13 @@ public class MenuTree : MonoBehaviour
 {
 	public MenuWindow window = new MenuWindow();
 
+	/// <summary>
+	/// Shows the panel and puts its title up.
+	/// </summary>
 	public void Open (bool fromHistory, MenuNode lastNode)
 	{
 		gameObject.SetActive (true);
+		MenuManager.Instance.SetMenuTitle (window.titleLocalizeKey);
 	} // end public void
 
 	public void Close (bool removeFromHistory, MenuNode lastNode)

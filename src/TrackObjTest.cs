@@ -8,9 +8,8 @@ public class TrackObjTest : MonoBehaviour
  
 	void Update () 
 	{
-        // TransformPoint already returns world positions, so adding trans.position on top shifts
-        // the result further; dist and downDist are not used.
-        Vector3 targetPos = trans.position + trans.TransformPoint(Vector3.forward * 3f) + trans.TransformPoint(Vector3.down * 2f);
+        // 3 ahead of and 2 below trans, turned with it; dist and downDist are not used.
+        Vector3 targetPos = trans.position + trans.TransformDirection(Vector3.forward * 3f) + trans.TransformDirection(Vector3.down * 2f);
         transform.position = targetPos;
 		transform.rotation = trans.rotation;
 	}

@@ -1,4 +1,4 @@
-// Stand-in for the app store's in-app billing: a purchase answers unpaid (cancelled, or failed for an unknown product) unless a test called SetNextPurchased() first.
+// Stand-in for the app store's in-app billing: a purchase answers unpaid (cancelled, or failed for a product without id) unless a test called SetNextPurchased() first.
 public enum BillingResult
 {
 	Purchased,

@@ -1,4 +1,5 @@
 // Stand-in for NGUI layout: UIPanel, UIDrawCall.Clipping, UIScrollView, UIDragScrollView, UIGrid, UICenterOnChild.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIDrawCall
@@ -30,7 +31,9 @@ public class UIDragScrollView : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
 	public enum Arrangement { Horizontal, Vertical }
+	public enum Sorting { None, Alphabetic }
 	public Arrangement arrangement = Arrangement.Horizontal;
+	public Sorting sorting = Sorting.None;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
 
@@ -44,12 +47,15 @@ public class UIGrid : MonoBehaviour
 
 	public void Reposition()
 	{
-		int n = 0;
+		List<Transform> children = new List<Transform>();
 		for (int i = 0; i < transform.childCount; i++)
+			if (transform.GetChild(i).gameObject.activeSelf)
+				children.Add(transform.GetChild(i));
+		if (sorting == Sorting.Alphabetic)
+			children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
+		int n = 0;
+		foreach (Transform t in children)
 		{
-			Transform t = transform.GetChild(i);
-			if (!t.gameObject.activeSelf)
-				continue;
 			float z = t.localPosition.z;
 			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(n * cellWidth, 0f, z) : new Vector3(0f, -n * cellHeight, z);
 			n++;

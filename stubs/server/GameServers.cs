@@ -18,6 +18,8 @@ public static class GameServers
 
 	/// <summary>Each request received: "POST /path {data}", "GET /path" or "TCP {line}".</summary>
 	public static readonly List<string> requests = new List<string>();
+	/// <summary>Test switch: the data an endpoint answers instead of its data file, by file name ("ad_list").</summary>
+	public static readonly Dictionary<string, string> answers = new Dictionary<string, string>();
 
 	static HttpListener http;
 	static TcpListener tcp;
@@ -129,7 +131,7 @@ public static class GameServers
 			string text = "HATALI_TOKEN";
 			if (data != null && token == Sha256Hex(data + signature))
 			{
-				JObject answer = Parse(File.ReadAllText(file));
+				JObject answer = Parse(answers.TryGetValue(Path.GetFileNameWithoutExtension(file), out string given) ? given : File.ReadAllText(file));
 				answer["bundle"] = bundle;
 				string json = JsonConvert.SerializeObject(answer);
 				text = JsonConvert.SerializeObject(new JObject { ["data"] = answer, ["token"] = Sha256Hex(json + signature) });
