@@ -53,67 +53,70 @@ namespace GoogleMobileAds.Api
 		public double Amount = 1;
 	}
 
-	public class RewardBasedVideoAd
+	// What both ad kinds share: a load succeeds on the next frame and raises OnAdLoaded.
+	public abstract class LoadableAd
+	{
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdFailedToLoad, OnAdClosed;
+		private bool loaded;
+
+		protected void Load()
+		{
+			MobileAdsEventExecutor.ExecuteInUpdate(() =>
+			{
+				loaded = true;
+				OnAdLoaded?.Invoke(this, EventArgs.Empty);
+			});
+		}
+
+		public bool IsLoaded() { return loaded; }
+
+		// Uses up a loaded ad: false when none was loaded.
+		protected bool TakeLoaded()
+		{
+			bool was = loaded;
+			loaded = false;
+			return was;
+		}
+
+		protected void Closed() { OnAdClosed?.Invoke(this, EventArgs.Empty); }
+	}
+
+	public class RewardBasedVideoAd : LoadableAd
 	{
 		// Test switch: the next show closes without OnAdRewarded (then back to false).
 		public static bool nextSkipped;
 
 		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdFailedToLoad, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
+		public event EventHandler<EventArgs> OnAdOpening, OnAdStarted, OnAdLeavingApplication;
 		public event EventHandler<Reward> OnAdRewarded;
-		private bool loaded;
 
-		public void LoadAd(AdRequest request, string adUnitId)
-		{
-			MobileAdsEventExecutor.ExecuteInUpdate(() =>
-			{
-				loaded = true;
-				OnAdLoaded?.Invoke(this, EventArgs.Empty);
-			});
-		}
-
-		public bool IsLoaded() { return loaded; }
+		public void LoadAd(AdRequest request, string adUnitId) { Load(); }
 
 		public void Show()
 		{
-			if (!loaded)
+			if (!TakeLoaded())
 				return;
-			loaded = false;
 			bool skipped = nextSkipped;
 			nextSkipped = false;
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			OnAdStarted?.Invoke(this, EventArgs.Empty);
 			if (!skipped)
 				OnAdRewarded?.Invoke(this, new Reward());
-			OnAdClosed?.Invoke(this, EventArgs.Empty);
+			Closed();
 		}
 	}
 
-	public class InterstitialAd
+	public class InterstitialAd : LoadableAd
 	{
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdFailedToLoad, OnAdClosed;
-		private bool loaded;
-
 		public InterstitialAd(string adUnitId) { }
 
-		public void LoadAd(AdRequest request)
-		{
-			MobileAdsEventExecutor.ExecuteInUpdate(() =>
-			{
-				loaded = true;
-				OnAdLoaded?.Invoke(this, EventArgs.Empty);
-			});
-		}
-
-		public bool IsLoaded() { return loaded; }
+		public void LoadAd(AdRequest request) { Load(); }
 
 		public void Show()
 		{
-			if (!loaded)
-				return;
-			loaded = false;
-			OnAdClosed?.Invoke(this, EventArgs.Empty);
+			if (TakeLoaded())
+				Closed();
 		}
 	}
 }
