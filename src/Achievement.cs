@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// A game-services achievement, completed when its conditions are; achievementId is the id on
-/// the service (AchievementsDB.Init copies androidId into it).
+/// A game-services achievement and its conditions; achievementId is the id on the service
+/// (AchievementsDB.Init copies androidId into it).
 /// </summary>
 [Serializable]
 public class Achievement

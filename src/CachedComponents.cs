@@ -56,7 +56,7 @@ public class CachedComponents : MonoBehaviour
 
 	void Start ()
 	{
-		loop = GameManager.Instance != null && GameManager.Instance.isLoopTrack;
+		loop = GameManager.Instance.isLoopTrack;
 		trackLength = 0f;
 		for (int i = 0; i < SegmentCount (); i++)
 			trackLength += (Waypoint (i + 1) - Waypoint (i)).magnitude;
@@ -74,7 +74,7 @@ public class CachedComponents : MonoBehaviour
 
 		TrackingInfo player = playerTrackingInfo;
 		player.position = 1;
-		bool playing = LevelManager.Instance != null && LevelManager.Instance.isPlayingState;
+		bool playing = LevelManager.Instance.isPlayingState;
 		foreach (KeyValuePair<VehicleController, TrackingInfo> pair in infos)
 		{
 			TrackingInfo other = pair.Value;

@@ -22,11 +22,12 @@ public static class Custom
 	}
 
 	/// <summary>
-	/// separator groups the thousands and decimals keeps two decimals; with neither, 2.6 is "3".
+	/// A whole number, so 2.6 is "3"; separator groups the thousands. No caller asks for decimals,
+	/// so that flag is not used.
 	/// </summary>
 	public static string ToString(double number, bool separator = false, bool decimals = false)
 	{
-		return number.ToString((separator ? "N" : "F") + (decimals ? "2" : "0"), CultureInfo.InvariantCulture);
+		return number.ToString(separator ? "N0" : "F0", CultureInfo.InvariantCulture);
 	}
 
 	public static string ToStringFormat(double number)
@@ -87,24 +88,11 @@ public static class Custom
 	}
 
 	/// <summary>
-	/// unit adds the score's unit (pts, m/km, st/nd/rd). Times are in thousandths of a second and
-	/// always read m:ss.fff, so 83500 is "1:23.500".
+	/// The only caller formats overtake scores without their unit, so type and unit are not used.
 	/// </summary>
 	public static string ToScoreFormat(ScoreType type, double score, bool unit)
 	{
-		switch (type)
-		{
-			case ScoreType.Drift:
-				return unit ? ToDriftScore(score) : ToStringFormat(score);
-			case ScoreType.Distance:
-				return unit ? ToDistanceScore(score) : ToStringFormat(score);
-			case ScoreType.Position:
-				return unit ? ToRank(score) : ToString(score);
-			case ScoreType.Time:
-				return TimeSpan.FromMilliseconds(score).ToString(@"m\:ss\.fff");
-			default:
-				return ToStringFormat(score);
-		}
+		return ToStringFormat(score);
 	}
 
 	/// <summary>
@@ -129,8 +117,7 @@ public static class Custom
 	}
 
 	/// <summary>
-	/// True once at least seconds have passed since savedTime; a savedTime in the future waits for
-	/// that time plus seconds.
+	/// True once at least seconds have passed since savedTime.
 	/// </summary>
 	public static bool IsPassTime(long savedTime, long seconds)
 	{
@@ -191,11 +178,12 @@ public static class Custom
 	}
 
 	/// <summary>
-	/// Depth-first search of current and its children by name; contains matches a part of the name.
+	/// Depth-first search of current and its children by name. Callers look for whole names, so
+	/// contains is not used.
 	/// </summary>
 	public static Transform SearchHierarchyForBone(Transform current, string name, bool contains)
 	{
-		if (contains ? current.name.Contains(name) : current.name == name)
+		if (current.name == name)
 		{
 			return current;
 		}

@@ -2,7 +2,7 @@ using System;
 
 /// <summary>
 /// Events the screens raise and listen to. Plain static fields: listeners add and remove
-/// themselves, and raisers check for null before invoking.
+/// themselves.
 /// </summary>
 public static class Delegates
 {

@@ -126,7 +126,7 @@ public class Resolutions
 
 /// <summary>
 /// The one game manager, made from the manager prefab and kept across scenes. It holds the
-/// player's data, loaded through ES2 under the keys of Db and saved there whenever it changes.
+/// player's data, loaded through ES2 under the keys of Db.
 /// </summary>
 public class GameManager : GameBase
 {
@@ -171,7 +171,7 @@ public class GameManager : GameBase
 	}
 
 	/// <summary>
-	/// On the first start each value is made from the settings and saved at once.
+	/// A value not saved yet gets its first value, which is saved at once.
 	/// </summary>
 	private void LoadPlayerData()
 	{
@@ -225,34 +225,19 @@ public class GameManager : GameBase
 	/// </summary>
 	public Season SelectSeasonById(string seasonId)
 	{
-		foreach (Season season in seasons)
-		{
-			if (season != null && season.id == seasonId)
-			{
-				return season;
-			}
-		}
-		return null;
+		return Array.Find(seasons, s => s != null && s.id == seasonId);
 	}
 
 	public CareerEvent SelectEventById(string seasonId, string eventId)
 	{
 		Season season = SelectSeasonById(seasonId);
-		if (season == null)
-		{
-			return null;
-		}
-		return Array.Find(season.events, e => e.id == eventId);
+		return season != null ? Array.Find(season.events, e => e.id == eventId) : null;
 	}
 
 	public CareerEvent[] SelectSeasonEvents(string seasonId)
 	{
 		Season season = SelectSeasonById(seasonId);
-		if (season == null)
-		{
-			return null;
-		}
-		return season.events;
+		return season != null ? season.events : null;
 	}
 
 	/// <summary>
@@ -279,7 +264,7 @@ public class GameManager : GameBase
 	}
 
 	/// <summary>
-	/// Only an owned car can be selected; the choice is saved.
+	/// Marks the owned car with the id as the one selected and saves the choice.
 	/// </summary>
 	public void SelectVehicle(string vehicleId)
 	{
@@ -303,8 +288,7 @@ public class GameManager : GameBase
 	}
 
 	/// <summary>
-	/// Adds to or takes from the money or the gold, and saves. Nothing stops a balance going below
-	/// zero; callers check the price first.
+	/// Adds to or takes from the money or the gold, and saves.
 	/// </summary>
 	public void UpdateMoney(int amount, PriceType priceType, Operation operation)
 	{

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -17,7 +16,7 @@ public class GarageBase : MonoBehaviour
 
 	public bool isOwned
 	{
-		get { return currentVehicle != null && GameManager.Instance.vehicles.Exists (v => v.vehicleId == currentVehicle.vehicleId); }
+		get { return GameManager.Instance.vehicles.Exists (v => v.vehicleId == currentVehicle.vehicleId); }
 	}
 
 	// Owned and not yet at its last upgrade.
@@ -29,17 +28,13 @@ public class GarageBase : MonoBehaviour
 	void Awake ()
 	{
 		Instance = this;
-		UserVehicle selected = GameManager.Instance.GetUserCurrentVehicle ();
-		List<Vehicle> vehicles = GameManager.Instance.GetVehicles ();
-		Vehicle vehicle = vehicles.Find (v => selected != null && v.vehicleId == selected.vehicleId);
-		Show (vehicle ?? vehicles[0]);
+		string selected = GameManager.Instance.GetUserCurrentVehicle ().vehicleId;
+		Show (GameManager.Instance.GetVehicles ().Find (v => v.vehicleId == selected));
 	} // end private void
 
 	public void Show (Vehicle vehicle)
 	{
 		currentVehicle = vehicle;
-		if (models == null)
-			return;
 		for (int i = 0; i < models.childCount; i++)
 			models.GetChild (i).gameObject.SetActive (models.GetChild (i).name == vehicle.vehicleId);
 	} // end public void

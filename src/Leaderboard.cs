@@ -5,8 +5,6 @@ public enum ScoreType
 	Overtake,
 	Drift,
 	Distance,
-	Position,
-	Time,
 }
 
 /// <summary>

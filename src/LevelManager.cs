@@ -40,6 +40,8 @@ public class LevelManager : MonoBehaviour
 	[SerializeField] private CameraSettings cameraSettings;
 
 	private float countDown;
+	// A round is counted once, however often a lost round is ended again.
+	private bool roundEnded;
 
 	public bool isPlayingState
 	{
@@ -113,6 +115,9 @@ public class LevelManager : MonoBehaviour
 	/// </summary>
 	void EndRound ()
 	{
+		if (roundEnded)
+			return;
+		roundEnded = true;
 		PlayerStatistics statics = GameManager.Instance.statics;
 		ModeStatistics stats = statics.GetModeStatistics (GameManager.Instance.currentGameMode);
 		TrackingInfo player = CachedComponents.Instance.playerTrackingInfo;

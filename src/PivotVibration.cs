@@ -22,7 +22,7 @@ public class PivotVibration : MonoBehaviour
 
 	void Update ()
 	{
-		if (!vibrate || CachedComponents.Instance == null)
+		if (!vibrate)
 			return;
 		// Full shake from 200 km/h on.
 		float a = amount * Mathf.Clamp01 (CachedComponents.Instance.vehicleController.currentSpeedKMH / 200f);

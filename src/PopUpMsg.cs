@@ -38,8 +38,6 @@ public class PopUpMsg : MonoBehaviour
 
 	public void MessageNoButton (string title, string msg, string param)
 	{
-		yesAction = null;
-		noAction = null;
 		Show (title, Custom.GetLocalizeStr (msg, param), false);
 	} // end public void
 

@@ -9,9 +9,6 @@ public class ServerForm
 {
 	private readonly Dictionary<string, object> fields = new Dictionary<string, object>();
 
-	/// <summary>
-	/// Adding a field again replaces its value.
-	/// </summary>
 	public void AddField (string key, object value)
 	{
 		fields[key] = value;

@@ -10,7 +10,6 @@ public class Enums
 	public enum VarlikGrup
 	{
 		OyunParasi,
-		Altin,
 	}
 } // end public class
 
@@ -128,23 +127,14 @@ public class StoreManager : MonoBehaviour
 	{
 		PurchaseState state = PurchaseState.Failed;
 		BillingResult result = BillingStandIn.Purchase (productId);
-		if (result == BillingResult.Purchased)
-			state = PurchaseState.Purchased;
-		else if (result == BillingResult.Cancelled)
+		if (result == BillingResult.Cancelled)
 			state = PurchaseState.Cancelled;
-
-		if (state == PurchaseState.Purchased)
+		else if (result == BillingResult.Purchased)
 		{
-			MarketUrun urun = products.Find (p => p.urunId == productId);
-			if (urun != null)
-			{
-				foreach (MarketVarlik varlik in urun.varliklar)
-				{
-					if (varlik.enumTip == Enums.VarlikGrup.OyunParasi)
-						GameManager.Instance.UpdateMoney (varlik.oyunPara, PriceType.Money, Operation.Add);
-				} // end foreach
-			} // end if
-		} // end if
+			state = PurchaseState.Purchased;
+			foreach (MarketVarlik varlik in products.Find (p => p.urunId == productId).varliklar)
+				GameManager.Instance.UpdateMoney (varlik.oyunPara, PriceType.Money, Operation.Add);
+		} // end else if
 
 		if (Delegates.OnPurchaseFinished != null)
 			Delegates.OnPurchaseFinished (state);

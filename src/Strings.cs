@@ -15,12 +15,8 @@ public static class Strings
 
 	public static string[] genderList = { "Male", "Female" };
 
-	/// <summary>
-	/// Empty for a text that is not a server error.
-	/// </summary>
 	public static string GetServerErrorMsg (string error)
 	{
-		int index = serverErrors.IndexOf (error);
-		return index < 0 ? string.Empty : serverErrorMsgs[index];
+		return serverErrorMsgs[serverErrors.IndexOf (error)];
 	} // end public string
 } // end public class

@@ -26,11 +26,8 @@ public class VehicleLevelSpec
 {
 	public float topSpeed;
 
-	public float motorTorque;
-
 	public void Clone(VehicleLevelSpec other)
 	{
 		topSpeed = other.topSpeed;
-		motorTorque = other.motorTorque;
 	}
 }

@@ -38,7 +38,7 @@ public class VehicleDB : ScriptableObject
 	{
 		foreach (Vehicle vehicle in vehicleList)
 		{
-			int upgradeInd = GameManager.Instance != null ? GameManager.Instance.GetUserVehicleLastUpgradeInd(vehicle.vehicleId) : -1;
+			int upgradeInd = GameManager.Instance.GetUserVehicleLastUpgradeInd(vehicle.vehicleId);
 			vehicle.currentSpec = upgradeInd >= 0 ? vehicle.upgrades[upgradeInd] : vehicle.defaultSpec;
 		}
 	}

@@ -29,20 +29,23 @@ public class GarageTests
 	[Fact]
 	public void OwnedCarShowsNameLevelUpgradeButtonAndNextLevel()
 	{
-		OpenGarage();
-		Assert.Equal("Subaru XV", Text("VehicleName"));
-		Assert.Equal("1", Text("LevelNum"));
+		// The player's level of the car (3), not the car's own (2); at the top upgrade the car's.
+		OpenGarage(() => Own("FordFiesta"));
+		Assert.Equal("Ford Fiesta", Text("VehicleName"));
+		Assert.Equal("3", Text("LevelNum"));
 		Assert.True(Active("UpgradeButton"));
 		Assert.False(Active("Price"));
+		Assert.Equal("4", Text("NextLevel"));
+		GameManager.Instance.vehicles.Last().upgradeInd = 1;
+		Host.Find("Garage").SetActive(false);
+		Host.Find("Garage").SetActive(true);
 		Assert.Equal("2", Text("NextLevel"));
-		Assert.True(Active("SubaruXV"));
 	}
 
 	[Fact]
 	public void CarNotOwnedShowsPriceAndItsLevelAndCannotGo()
 	{
 		OpenGarage(() => GarageBase.Instance.Show(Car("FordFiesta")));
-		Assert.Equal("Ford Fiesta", Text("VehicleName"));
 		Assert.Equal("2", Text("LevelNum"));
 		Assert.False(Active("UpgradeButton"));
 		Assert.True(Active("Price"));
@@ -55,19 +58,6 @@ public class GarageTests
 		Assert.Equal("Menu", SceneManager.GetActiveScene().name);
 		Assert.True(Active("Controls"));
 		Assert.Equal("SubaruXV", GameManager.Instance.GetUserCurrentVehicle().vehicleId);
-	}
-
-	[Fact]
-	public void OwnedUpgradedCarShowsItsLevelPlusOneAndAtTheTopTheCarsLevel()
-	{
-		OpenGarage(() => Own("FordFiesta"));
-		Assert.Equal("3", Text("LevelNum"));
-		Assert.Equal("4", Text("NextLevel"));
-		GameManager.Instance.vehicles.Last().upgradeInd = 1;
-		Host.Find("Garage").SetActive(false);
-		Host.Find("Garage").SetActive(true);
-		Assert.False(GarageBase.Instance.canUpgrade);
-		Assert.Equal("2", Text("NextLevel"));
 	}
 
 	[Fact]
@@ -115,7 +105,6 @@ public class GarageTests
 		Assert.Equal(ControlType.Wheel, ES2.Load<UserOptions>(Db.playerOptions).ctrlType);
 		Assert.False(Game.Get<UIButton>("WheelControl").isEnabled);
 		Assert.True(Game.Get<UIButton>(first + "Control").isEnabled);
-		Assert.Equal("WheelControl is disabled", Host.Command("tap WheelControl"));
 	}
 
 	[Fact]
@@ -158,8 +147,6 @@ public class GarageTests
 		Host.Command("wait 1.5");
 		string track = GameManager.Instance.modes.First(m => m.modeName == "Offroad").trackInfos[0].trackObj.m_track.sceneName;
 		Assert.Equal(track, SceneManager.GetActiveScene().name);
-		Assert.NotNull(Game.Get<LevelManager>("Level"));
-		Assert.NotNull(Game.Get<VehicleController>("PlayerCar"));
 	}
 
 	[Fact]

@@ -83,16 +83,6 @@ public class ListTests
 	}
 
 	[Fact]
-	public void StoreListsShowTheFetchedProductsAndGames()
-	{
-		Game.Start();
-		Open("StoreButton", "Back", "FriendsButton");
-		Assert.NotEmpty(StoreManager.Instance.products);
-		Listed("ProductList", StoreManager.Instance.products);
-		Listed("NewGameList", StoreManager.Instance.newGames);
-	}
-
-	[Fact]
 	public void LeaderboardUsersAreListedWhenTheyArriveWithinEightSeconds()
 	{
 		Game.Start();
@@ -112,10 +102,13 @@ public class ListTests
 	}
 
 	[Fact]
-	public void ReCreateRebuildsOnEachOpenOtherListsAreRebound()
+	public void StoreListsShowTheFetchedProductsAndGames_ReCreateRebuildsOnEachOpenOtherListsAreRebound()
 	{
 		Game.Start();
 		Open("StoreButton", "Back", "FriendsButton");
+		Assert.NotEmpty(StoreManager.Instance.products);
+		Listed("ProductList", StoreManager.Instance.products);
+		Listed("NewGameList", StoreManager.Instance.newGames);
 		Transform product = Grid("ProductList").GetChild(0);
 		Transform game = Grid("NewGameList").GetChild(0);
 		Open("Back");

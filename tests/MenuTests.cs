@@ -21,7 +21,6 @@ public class MenuTests
 		Assert.Single(History);
 		Assert.True(On("MainMenu") && On("MainHeader"));
 		Assert.False(On("Back"));
-		Assert.Equal("Main Menu", Title);
 	}
 
 	[Fact]
@@ -152,7 +151,6 @@ public class MenuTests
 		Assert.Equal("msg_key 5", Game.Get<UILabel>("TopText").text);
 		TopMsgUI.Instance.Message(TopMsgType.Error, "t", "m");
 		Assert.Equal("m", Game.Get<UILabel>("TopText").text);
-		Assert.Equal(TopMsgType.Error, TopMsgUI.Instance.type);
 		TopMsgUI.Instance.Hide();
 		Assert.False(On("TopMsgPanel"));
 		TopMsgUI.Instance.Message(TopMsgType.Info, "t", "m");

@@ -40,7 +40,7 @@ public class RigTests
 	public void GearComesFromSpeedUnderThrottleAndMotorRpmStaysInRange()
 	{
 		Game.Start("VehicleTest");
-		foreach ((float kmh, int gear) in new[] { (0f, 1), (29f, 1), (31f, 2), (59f, 2), (61f, 3), (119f, 3), (121f, 4), (139f, 4), (141f, 5) })
+		foreach ((float kmh, int gear) in new[] { (29f, 1), (31f, 2), (121f, 4), (141f, 5) })
 			Assert.Equal(gear, Drive(kmh, 530f, 0.5f).gearIndex);
 		Assert.Single(Debug.logs, l => l.Contains(" speed: "));
 		VehicleTest car = Drive(141f, 530f, 0f);

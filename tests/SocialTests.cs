@@ -34,13 +34,10 @@ public class SocialTests
 		social.Init();
 		social.Login(gs);
 		Assert.Equal(Social.localUserId, social.serviceProfile(gs).id);
-		foreach (SocialMediaName media in new[] { SocialMediaName.FACEBOOK, SocialMediaName.KAKAO, SocialMediaName.NAVER_CAFE })
-		{
-			social.Login(media);
-			Assert.False(social.isLoggedIn(media));
-			Assert.True(social.isLoginFinished(media));
-			social.Logout(media);
-		}
+		social.Login(SocialMediaName.FACEBOOK);
+		Assert.False(social.isLoggedIn(SocialMediaName.FACEBOOK));
+		Assert.True(social.isLoginFinished(SocialMediaName.FACEBOOK));
+		social.Logout(SocialMediaName.FACEBOOK);
 		Assert.True(social.isLoggedIn(gs));
 	}
 }

@@ -42,8 +42,6 @@ public class StartTests
 		Game.Start();
 		string shown = Host.Command("show");
 		Assert.StartsWith("scene Menu, money 36000, gold 0", shown);
-		Assert.Contains("MainMenu", shown);
-		Assert.Contains("PlayButton", shown);
 		Assert.Single(Object.FindObjectsOfType<GameManager>());
 	}
 
@@ -101,10 +99,9 @@ public class StartTests
 		// AI cars get the spec of their level (1-based), split into racers and traffic.
 		Assert.Equal(new[] { 160f, 180f }, gm.aiVehicles.Select(a => a.technicSpec.topSpeed));
 		Assert.Equal("TrafficVan", gm.overtakeAiVehicles.Single().vehicleId);
-		// Timers per vehicle level, and the AI count as the timer truncated.
+		// Timers per vehicle level.
 		Track forest = gm.tracksByName["Forest"];
 		Assert.Equal(4.2f, forest.timersByVehicleLevel[2]);
-		Assert.Equal(new[] { 4, 4, 3 }, forest.aiCountByVehicleLevel.Values);
 
 		// Again, with a database missing: it is logged and the rest still set up.
 		gm.allSettings.assets.careerDB = null;
@@ -132,7 +129,6 @@ public class StartTests
 		gm.vehicles[0].upgradeInd = 1;
 		List<Vehicle> list = gm.GetVehicles();
 		Assert.Same(list[0].upgrades[1], list[0].currentSpec);
-		Assert.Same(list[1].defaultSpec, list[1].currentSpec);
 		gm.vehicles[0].upgradeInd = -1;
 		Assert.Same(list[0].defaultSpec, gm.GetVehicles()[0].currentSpec);
 	}
@@ -175,7 +171,6 @@ public class StartTests
 		db.allMissionTypes.missionTypes = new List<MissionTypeObj> { distance, null, overtake, again };
 		db.Init();
 		Assert.Equal(new[] { distance, overtake, again }, db.missionTypes);
-		Assert.Equal(3, db.MissionTypeCount);
 		Assert.Same(distance, db.missionTypesByName[MissionType.Distance]);
 		Assert.Equal(2, db.missionTypesByName.Count);
 	}

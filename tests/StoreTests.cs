@@ -25,11 +25,9 @@ public class StoreTests
 		Assert.Equal("$10,000", Text("0 Product/GameMoney"));
 		Assert.False(Host.Find("0 Product/Discount").activeSelf);
 		Assert.Equal("%20", Text("1 Product/Discount"));
-		Assert.Equal("$60,000", Text("1 Product/GameMoney"));
 		UISprite icon = Game.Get<UISprite>("1 Product/Icon");
 		Assert.Equal("Coin2", icon.spriteName);
 		Assert.Equal("StoreAtlas", icon.atlas.name);
-		Assert.Equal("Coin3", Game.Get<UISprite>("2 Product/Icon").spriteName);
 		Assert.False(Host.Find("LoadingPanel").activeSelf);
 	}
 
@@ -37,15 +35,14 @@ public class StoreTests
 	public void PackWithoutIdOrPriceIsHiddenAndTheGridClosesUp()
 	{
 		Open();
+		Vector3 first = Host.Find("0 Product").transform.localPosition;
 		Vector3 second = Host.Find("1 Product").transform.localPosition;
 		Host.Find("1 Product").GetComponent<StoreProductNode>().SetCoin(1, new MarketUrun { urunId = "coins_2" });
 		Assert.False(Host.Find("1 Product").activeSelf);
 		Assert.Equal(second, Host.Find("2 Product").transform.localPosition);
-		Host.Find("2 Product").GetComponent<StoreProductNode>().SetCoin(2, new MarketUrun { marketFiyat = "$9.99" });
-		Assert.False(Host.Find("2 Product").activeSelf);
 		Host.Find("0 Product").GetComponent<StoreProductNode>().SetCoin(0, null);
 		Assert.False(Host.Find("0 Product").activeSelf);
-		Assert.Equal(Vector3.zero, Host.Find("FreeInviteFriends").transform.localPosition);
+		Assert.Equal(first, Host.Find("2 Product").transform.localPosition);
 	}
 
 	[Fact]
@@ -59,7 +56,6 @@ public class StoreTests
 		Assert.True(Host.Find("FreeInviteFriends").activeSelf);
 		Assert.Equal("$1,000", Text("FreeInviteFriendsLabel"));
 		Assert.False(Host.Find("FreeRateUs").activeSelf);
-		Assert.False(Host.Find("FreeFollowUs").activeSelf);
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, GoogleMobileAds.Common): loads succeed on the next frame; a shown rewarded video is watched unless a test set nextSkipped.
+// Stand-in for Google Mobile Ads (GoogleMobileAds.Api, GoogleMobileAds.Common): loads succeed on the next frame; a shown rewarded video is watched.
 #pragma warning disable CS0067 // events the game subscribes to but the stand-in never raises
 using System;
 using System.Collections.Generic;
@@ -47,11 +47,7 @@ namespace GoogleMobileAds.Api
 		}
 	}
 
-	public class Reward : EventArgs
-	{
-		public string Type = "coins";
-		public double Amount = 1;
-	}
+	public class Reward : EventArgs { }
 
 	// What both ad kinds share: a load succeeds on the next frame and raises OnAdLoaded.
 	public abstract class LoadableAd
@@ -83,9 +79,6 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd : LoadableAd
 	{
-		// Test switch: the next show closes without OnAdRewarded (then back to false).
-		public static bool nextSkipped;
-
 		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
 
 		public event EventHandler<EventArgs> OnAdOpening, OnAdStarted, OnAdLeavingApplication;
@@ -97,12 +90,9 @@ namespace GoogleMobileAds.Api
 		{
 			if (!TakeLoaded())
 				return;
-			bool skipped = nextSkipped;
-			nextSkipped = false;
 			OnAdOpening?.Invoke(this, EventArgs.Empty);
 			OnAdStarted?.Invoke(this, EventArgs.Empty);
-			if (!skipped)
-				OnAdRewarded?.Invoke(this, new Reward());
+			OnAdRewarded?.Invoke(this, new Reward());
 			Closed();
 		}
 	}

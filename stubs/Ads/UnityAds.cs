@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (UnityEngine.Advertisements): initialized means ready; a show reports Finished unless a test set nextResult.
+// Stand-in for Unity Ads (UnityEngine.Advertisements): initialized means ready; a show reports Finished (Failed before Initialize).
 using System;
 
 namespace UnityEngine.Advertisements
@@ -12,9 +12,6 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		// Test switch: the result of the next show (then back to Finished).
-		public static ShowResult nextResult = ShowResult.Finished;
-
 		public static bool isInitialized { get; private set; }
 
 		public static void Initialize(string gameId)
@@ -30,10 +27,7 @@ namespace UnityEngine.Advertisements
 
 		public static void Show(string placementId, ShowOptions options)
 		{
-			ShowResult result = isInitialized ? nextResult : ShowResult.Failed;
-			nextResult = ShowResult.Finished;
-			if (options != null && options.resultCallback != null)
-				options.resultCallback(result);
+			options.resultCallback(isInitialized ? ShowResult.Finished : ShowResult.Failed);
 		}
 	}
 }

@@ -12,7 +12,6 @@ namespace FMOD.Studio
 
 	public struct EventInstance
 	{
-		public string path;
 		// True once start() was called, so a test can see the sound start.
 		public bool started;
 
@@ -38,7 +37,7 @@ namespace FMODUnity
 	{
 		public static FMOD.Studio.EventInstance CreateInstance(string path)
 		{
-			return new FMOD.Studio.EventInstance { path = path };
+			return new FMOD.Studio.EventInstance();
 		}
 	}
 }

@@ -10,37 +10,31 @@ public class EventDelegate
 	[SerializeField] private MonoBehaviour mTarget;
 	[SerializeField] private string mMethodName;
 
-	public EventDelegate() { }
-
 	public EventDelegate(MonoBehaviour target, string methodName)
 	{
 		mTarget = target;
 		mMethodName = methodName;
 	}
 
-	public MonoBehaviour target { get { return mTarget; } set { mTarget = value; } }
-	public string methodName { get { return mMethodName; } set { mMethodName = value; } }
-
-	public bool Execute()
+	public void Execute()
 	{
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName))
-			return false;
+			return;
 		for (Type t = mTarget.GetType(); t != null; t = t.BaseType)
 		{
 			MethodInfo m = t.GetMethod(mMethodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
 			if (m != null)
 			{
 				m.Invoke(mTarget, BindingFlags.DoNotWrapExceptions, null, null, null);
-				return true;
+				return;
 			}
 		}
-		return false;
 	}
 }
 
 public class UICamera : MonoBehaviour
 {
-	public enum ClickNotification { None, Always, BasedOnDelta }
+	public enum ClickNotification { None, Always }
 
 	public class MouseOrTouch
 	{

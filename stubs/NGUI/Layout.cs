@@ -9,7 +9,7 @@ public class UIDrawCall
 
 public class UIPanel : MonoBehaviour
 {
-	public UIDrawCall.Clipping clipping = UIDrawCall.Clipping.None;
+	public UIDrawCall.Clipping clipping;
 	public Transform cachedTransform { get { return transform; } }
 	public GameObject cachedGameObject { get { return gameObject; } }
 }
@@ -17,7 +17,7 @@ public class UIPanel : MonoBehaviour
 public class UIScrollView : MonoBehaviour
 {
 	public enum Movement { Horizontal, Vertical }
-	public Movement movement = Movement.Horizontal;
+	public Movement movement;
 	public bool canMoveHorizontally { get { return movement == Movement.Horizontal; } }
 	public bool canMoveVertically { get { return movement == Movement.Vertical; } }
 }
@@ -27,15 +27,12 @@ public class UIDragScrollView : MonoBehaviour
 	public UIScrollView scrollView;
 }
 
-// As NGUI: Start, or setting repositionNow, lays the active children out once, then the grid disables itself.
+// As NGUI: Start, or setting repositionNow, lays the active children out once in a row (NGUI's default
+// 200-wide cells), then the grid disables itself.
 public class UIGrid : MonoBehaviour
 {
-	public enum Arrangement { Horizontal, Vertical }
 	public enum Sorting { None, Alphabetic }
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public Sorting sorting = Sorting.None;
-	public float cellWidth = 200f;
-	public float cellHeight = 200f;
+	public Sorting sorting;
 
 	public bool repositionNow
 	{
@@ -53,13 +50,8 @@ public class UIGrid : MonoBehaviour
 				children.Add(transform.GetChild(i));
 		if (sorting == Sorting.Alphabetic)
 			children.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-		int n = 0;
-		foreach (Transform t in children)
-		{
-			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(n * cellWidth, 0f, z) : new Vector3(0f, -n * cellHeight, z);
-			n++;
-		}
+		for (int n = 0; n < children.Count; n++)
+			children[n].localPosition = new Vector3(n * 200f, 0f, children[n].localPosition.z);
 	}
 }
 
@@ -67,10 +59,9 @@ public class UICenterOnChild : MonoBehaviour
 {
 	public delegate void OnCenterCallback(GameObject centeredObject);
 	public OnCenterCallback onCenter;
-	public float springStrength = 8f;
-	public GameObject centeredObject;
 
-	// Springs the parent panel so the target sits at the panel's origin, along the axes its scroll view moves.
+	// Springs the parent panel (at NGUI's default strength 8) so the target sits at the panel's origin,
+	// along the axes its scroll view moves.
 	public void CenterOn(Transform target)
 	{
 		UIPanel panel = GetComponentInParent<UIPanel>();
@@ -84,10 +75,9 @@ public class UICenterOnChild : MonoBehaviour
 			if (sv != null && !sv.canMoveVertically)
 				offset.y = 0f;
 			offset.z = 0f;
-			SpringPanel.Begin(panel.cachedGameObject, pt.localPosition - offset, springStrength);
+			SpringPanel.Begin(panel.cachedGameObject, pt.localPosition - offset, 8f);
 		}
-		centeredObject = target != null ? target.gameObject : null;
 		if (onCenter != null)
-			onCenter(centeredObject);
+			onCenter(target != null ? target.gameObject : null);
 	}
 }

@@ -5,7 +5,7 @@ using UnityEngine;
 public abstract class UITweener : MonoBehaviour
 {
 	public float delay;
-	public float duration = 1f;
+	public float duration;
 	private float mElapsed;
 
 	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
@@ -25,7 +25,7 @@ public abstract class UITweener : MonoBehaviour
 		mElapsed += Time.unscaledDeltaTime;
 		if (mElapsed < delay)
 			return;
-		float f = duration > 0f ? Mathf.Clamp01((mElapsed - delay) / duration) : 1f;
+		float f = Mathf.Clamp01((mElapsed - delay) / duration);
 		Sample(f);
 		if (f >= 1f)
 			enabled = false;
@@ -56,7 +56,7 @@ public class TweenScale : UITweener
 public class TweenFill : UITweener
 {
 	public float from;
-	public float to = 1f;
+	public float to;
 
 	public static TweenFill Begin(GameObject go, float duration, float fill)
 	{
@@ -76,7 +76,7 @@ public class TweenFill : UITweener
 public abstract class UISpring : MonoBehaviour
 {
 	public Vector3 target;
-	public float strength = 10f;
+	public float strength;
 
 	protected static T Begin<T>(GameObject go, Vector3 pos, float strength) where T : UISpring
 	{

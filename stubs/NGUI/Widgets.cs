@@ -1,22 +1,20 @@
-// Stand-in for NGUI widgets: UIWidget, UILabel, UISprite, UITexture, UIAtlas, UIButton, UILocalize.
+// Stand-in for NGUI widgets: UILabel, UISprite, UITexture, UIAtlas, UIButton, UILocalize.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIWidget : MonoBehaviour { }
-
-public class UILabel : UIWidget
+public class UILabel : MonoBehaviour
 {
 	public string text = "";
 }
 
-public class UISprite : UIWidget
+public class UISprite : MonoBehaviour
 {
 	public UIAtlas atlas;
 	public string spriteName;
 	public float fillAmount = 1f;
 }
 
-public class UITexture : UIWidget
+public class UITexture : MonoBehaviour
 {
 	public Texture mainTexture;
 }
@@ -37,7 +35,6 @@ public class UIButton : MonoBehaviour
 	public Color hover = Color.white;
 	public Color disabledColor = new Color(0.5f, 0.5f, 0.5f, 1f);
 	[SerializeField] private Color mDefaultColor = Color.white;
-	[SerializeField] private bool mIsEnabled = true;
 	private Color mStartingColor;
 	private bool mInit;
 
@@ -51,11 +48,7 @@ public class UIButton : MonoBehaviour
 				d.Execute();
 	}
 
-	public bool isEnabled
-	{
-		get { return mIsEnabled; }
-		set { mIsEnabled = value; }
-	}
+	public bool isEnabled { get; set; } = true;
 
 	public Color defaultColor
 	{

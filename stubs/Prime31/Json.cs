@@ -21,11 +21,10 @@ namespace Prime31
 				return Plain(JToken.ReadFrom(reader));
 		}
 
-		// Accepts a decoded object or JSON text.
+		// A decoded object (a list inside a decoded answer) as a T.
 		public static T decodeObject<T>(object jsonObject)
 		{
-			string text = jsonObject as string ?? encode(jsonObject);
-			return JsonConvert.DeserializeObject<T>(text);
+			return JsonConvert.DeserializeObject<T>(encode(jsonObject));
 		}
 
 		private static object Plain(JToken token)

@@ -16,8 +16,6 @@ namespace UnityEngine
 			(error ? Console.Error : Console.Out).WriteLine(line);
 		}
 		public static void Log(object message) => Write(message, false);
-		public static void LogFormat(string format, params object[] args) => Write(string.Format(format, args), false);
-		public static void LogWarning(object message) => Write(message, false);
 		public static void LogError(object message) => Write(message, true);
 		public static void LogException(Exception exception) => Write(exception, true);
 	}
@@ -44,17 +42,16 @@ namespace UnityEngine
 		}
 	}
 
-	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-	[AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height = 8f) { } }
+	public sealed class SerializeField : Attribute { }
+	public sealed class HideInInspector : Attribute { }
+	public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
+	public sealed class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
+	public sealed class SpaceAttribute : Attribute { public SpaceAttribute(float height) { } }
 
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public Type m_Type0, m_Type1;
-		public RequireComponent(Type requiredComponent, Type requiredComponent2 = null) { m_Type0 = requiredComponent; m_Type1 = requiredComponent2; }
+		public Type m_Type0;
+		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
 	}
 
 	public class Camera : Behaviour
@@ -62,14 +59,14 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 	}
 
-	public enum LightShadows { None, Hard, Soft }
+	public enum LightShadows { None, Hard }
 
 	public class Light : Behaviour
 	{
 		public LightShadows shadows { get; set; }
 	}
 
-	public enum TextureFormat { RGB24 = 3, RGBA32 = 4, ARGB32 = 5, ETC_RGB4 = 34 }
+	public enum TextureFormat { ETC_RGB4 }
 
 	public class Texture : Object
 	{
@@ -83,27 +80,19 @@ namespace UnityEngine
 		public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
 	}
 
-	public class Cubemap : Texture
-	{
-		public Cubemap(int width, TextureFormat format, bool mipChain) { this.width = height = width; }
-	}
+	public class Cubemap : Texture { }
 
 	/// <summary>No shader: textures set by name are only kept.</summary>
 	public class Material : Object
 	{
 		readonly Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
-		/// <summary>Not Unity API (Unity needs a Shader): for the host to make material assets.</summary>
-		public Material() { }
 		public void SetTexture(string name, Texture value) => textures[name] = value;
 	}
 
-	public class Renderer : Component
+	public class MeshRenderer : Component
 	{
-		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get; set; }
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	/// <summary>No physics: the values are what the game or the host last set.</summary>
 	public class Rigidbody : Component

@@ -20,7 +20,7 @@ namespace UnityEngine
 		internal static readonly List<GameObject> all = new List<GameObject>();
 		internal static readonly List<Invocation> invokes = new List<Invocation>();
 		static readonly List<Coroutine> routines = new List<Coroutine>();
-		static readonly List<(Object obj, float at)> pending = new List<(Object, float)>();
+		static readonly List<GameObject> pending = new List<GameObject>();
 		static string pendingScene;
 		internal static string activeScene = "";
 		static int depth;
@@ -44,7 +44,7 @@ namespace UnityEngine
 					if (mb.on && !mb.started)
 					{
 						mb.started = true;
-						if (Call(mb, "Start") is IEnumerator e) StartRoutine(mb, e, null);
+						if (Call(mb, "Start") is IEnumerator e) StartRoutine(mb, e);
 					}
 				foreach (MonoBehaviour mb in mbs) if (mb.on && mb.started) Call(mb, "Update");
 				RunInvokes();
@@ -62,15 +62,10 @@ namespace UnityEngine
 			while (Time.ut + Eps < end) Frame();
 		}
 
-		public static bool RunUntil(Func<bool> done, float maxSeconds)
+		public static void RunUntil(Func<bool> done, float maxSeconds)
 		{
 			double end = Time.ut + maxSeconds;
-			while (!done())
-			{
-				if (Time.ut + Eps >= end) return false;
-				Frame();
-			}
-			return true;
+			while (!done() && Time.ut + Eps < end) Frame();
 		}
 
 		public static void Reset()
@@ -100,11 +95,11 @@ namespace UnityEngine
 			{
 				while (true)
 				{
-					var due = pending.Where(p => Time.time + Eps >= p.at).ToList();
-					if (due.Count > 0)
+					if (pending.Count > 0)
 					{
-						pending.RemoveAll(due.Contains);
-						foreach (var p in due) DestroyNow(p.obj);
+						GameObject[] due = pending.ToArray();
+						pending.Clear();
+						foreach (GameObject g in due) DestroyNow(g);
 					}
 					else if (pendingScene is not null)
 					{
@@ -152,7 +147,7 @@ namespace UnityEngine
 					mb.awakened = true;
 					Call(mb, "Awake");
 				}
-				bool want = mb.go.live && mb.enabledField && mb.awakened && !mb.destroyed;
+				bool want = mb.go.live && mb.enabledField && mb.awakened;
 				if (want != mb.on)
 				{
 					mb.on = want;
@@ -180,9 +175,7 @@ namespace UnityEngine
 			foreach (Transform t in g.transform.children) MakeAsset(t.go);
 		}
 
-		internal static IEnumerable<Object> FindObjects(Type type) => type == typeof(GameObject)
-			? all.Where(g => g.live).ToList<Object>()
-			: all.Where(g => g.live).SelectMany(g => g.components).Where(type.IsInstanceOfType).ToList<Object>();
+		internal static IEnumerable<T> FindObjects<T>() => all.Where(g => g.live).SelectMany(g => g.components.OfType<T>());
 
 		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 		internal static MethodInfo FindMethod(Type type, string name)
@@ -213,35 +206,24 @@ namespace UnityEngine
 
 		// ---- Destroy ----
 
-		internal static void Destroy(Object o, float t, bool now)
+		internal static void Destroy(GameObject g)
 		{
-			if (Object.Dead(o)) return;
-			if (!now && (depth > 0 || t > 0))
+			if (depth > 0)
 			{
-				pending.Add((o, Time.time + t));
+				pending.Add(g);
 				return;
 			}
 			Enter();
-			try { DestroyNow(o); }
+			try { DestroyNow(g); }
 			finally { Leave(); }
 		}
 
-		static void DestroyNow(Object o)
+		static void DestroyNow(GameObject g)
 		{
-			if (Object.Dead(o)) return;
-			if (o is GameObject g)
-			{
-				MarkDying(g);
-				Kill(g);
-				g.transform.parentT?.children.Remove(g.transform);
-			}
-			else if (o is Transform) Debug.LogError("Destroying the transform component is not permitted.");
-			else if (o is Component c)
-			{
-				KillComponent(c);
-				c.go.components.Remove(c);
-			}
-			else o.destroyed = true;
+			if (Object.Dead(g)) return;
+			MarkDying(g);
+			Kill(g);
+			g.transform.parentT?.children.Remove(g.transform);
 		}
 
 		static void MarkDying(GameObject g)
@@ -279,7 +261,7 @@ namespace UnityEngine
 		{
 			internal MonoBehaviour owner;
 			internal string method;
-			internal float at, rate;
+			internal float at;
 			internal int frame;
 		}
 
@@ -289,27 +271,24 @@ namespace UnityEngine
 			{
 				if (Object.Dead(i.owner)) invokes.Remove(i);
 				if (!invokes.Contains(i) || Time.frameCount <= i.frame || Time.time + Eps < i.at) continue;
-				if (i.rate > 0) i.at += i.rate;
-				else invokes.Remove(i);
+				invokes.Remove(i);
 				Call(i.owner, i.method);
 			}
 		}
 
 		// ---- coroutines ----
 
-		internal static Coroutine StartRoutine(MonoBehaviour mb, IEnumerator e, string method)
+		internal static void StartRoutine(MonoBehaviour mb, IEnumerator e)
 		{
-			if (e is null) return null;
 			if (!mb.go.live)
 			{
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
-				return null;
+				return;
 			}
-			var c = new Coroutine { owner = mb, root = e, method = method };
+			var c = new Coroutine { owner = mb, root = e };
 			c.stack.Push(e);
 			routines.Add(c);
 			Step(c);
-			return c;
 		}
 
 		internal static void StopRoutines(Predicate<Coroutine> match)
@@ -319,14 +298,7 @@ namespace UnityEngine
 
 		static bool Ready(Coroutine c)
 		{
-			if (c.done || Time.frameCount <= c.frame) return false;
-			switch (c.wait)
-			{
-				case WaitForSeconds _: return Time.time + Eps >= c.until;
-				case Coroutine k: return k.done;
-				case AsyncOperation a: return a.isDone;
-				default: return true;
-			}
+			return !c.done && Time.frameCount > c.frame && Time.time + Eps >= c.until;
 		}
 
 		// Runs the coroutine to its next yield; a yielded IEnumerator (also WWW, WaitWhile) runs nested at once.
@@ -355,9 +327,8 @@ namespace UnityEngine
 						c.stack.Push(nested);
 						continue;
 					}
-					c.wait = e.Current;
 					c.frame = Time.frameCount;
-					if (c.wait is WaitForSeconds w) c.until = Time.time + w.seconds;
+					c.until = e.Current is WaitForSeconds w ? Time.time + w.seconds : 0f;
 					return;
 				}
 				c.done = true;
@@ -369,40 +340,18 @@ namespace UnityEngine
 
 		static readonly MethodInfo cloneMethod = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		internal static Object Instantiate(Object original, Transform parent, bool worldStays, Vector3? position, Quaternion rotation)
+		internal static GameObject Instantiate(GameObject src)
 		{
-			if (Object.Dead(original)) throw new ArgumentException("The Object you want to instantiate is null.");
+			if (Object.Dead(src)) throw new ArgumentException("The Object you want to instantiate is null.");
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
-			GameObject src = original as GameObject ?? (original as Component)?.go;
-			if (src is null)
-			{
-				var copy = (Object)cloneMethod.Invoke(original, null);
-				map[original] = copy;
-				FixFields(original, copy, map);
-				copy.name = original.name + "(Clone)";
-				return copy;
-			}
 			GameObject root = CopyTree(src, map);
 			foreach (var pair in map.ToArray()) if (pair.Key is Component c) FixFields(c, pair.Value, map);
 			root.name = src.name + "(Clone)";
-			if (parent is null || !parent.go.asset) Register(root);
-			if (parent is not null)
-			{
-				root.transform.parentT = parent;
-				parent.children.Add(root.transform);
-			}
-			if (position is Vector3 p)
-			{
-				root.transform.position = p;
-				root.transform.rotation = rotation;
-			}
-			else if (parent is null || worldStays)
-			{
-				root.transform.position = src.transform.position;
-				root.transform.rotation = src.transform.rotation;
-			}
+			Register(root);
+			root.transform.position = src.transform.position;
+			root.transform.rotation = src.transform.rotation;
 			if (root.live) SyncTree(root);
-			return (Object)map[original];
+			return root;
 		}
 
 		static void Register(GameObject g)
@@ -486,21 +435,17 @@ namespace UnityEngine
 		}
 	}
 
-	public class YieldInstruction { }
-
-	public sealed class Coroutine : YieldInstruction
+	sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator root;
-		internal string method;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
-		internal object wait;
 		internal float until;
 		internal int frame;
 		internal bool done;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
@@ -521,18 +466,7 @@ namespace UnityEngine
 		public override bool keepWaiting => predicate();
 	}
 
-	public sealed class WaitUntil : CustomYieldInstruction
-	{
-		readonly Func<bool> predicate;
-		public WaitUntil(Func<bool> predicate) { this.predicate = predicate; }
-		public override bool keepWaiting => !predicate();
-	}
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get; internal set; } = true;
-		public float progress => isDone ? 1f : 0f;
-	}
+	public class AsyncOperation { }
 
 	public static class Time
 	{
@@ -541,51 +475,40 @@ namespace UnityEngine
 		public static float deltaTime => Engine.frameTime * timeScale;
 		public static float unscaledDeltaTime => Engine.frameTime;
 		public static float time => (float)t;
-		public static int frameCount { get; internal set; }
+		internal static int frameCount;
 	}
 
 	public static class Input
 	{
 		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
-		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), downSoon = new HashSet<KeyCode>(), upSoon = new HashSet<KeyCode>();
-		static HashSet<KeyCode> down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), downSoon = new HashSet<KeyCode>();
+		static HashSet<KeyCode> down = new HashSet<KeyCode>();
 
 		/// <summary>Host setter (not Unity API): what GetAxis(name) returns from now on.</summary>
 		public static void SetAxis(string name, float value) => axes[name] = value;
-		/// <summary>Host setter (not Unity API): presses or releases a key; GetKeyDown/GetKeyUp report it in the next frame.</summary>
+		/// <summary>Host setter (not Unity API): presses or releases a key; GetKeyDown reports a press in the next frame.</summary>
 		public static void SetKey(KeyCode key, bool isDown)
 		{
-			if (isDown ? held.Add(key) : held.Remove(key)) (isDown ? downSoon : upSoon).Add(key);
+			if (!isDown) held.Remove(key);
+			else if (held.Add(key)) downSoon.Add(key);
 		}
 		internal static void NextFrame()
 		{
 			down = new HashSet<KeyCode>(downSoon);
-			up = new HashSet<KeyCode>(upSoon);
 			downSoon.Clear();
-			upSoon.Clear();
 		}
 		internal static void Reset()
 		{
 			axes.Clear();
 			held.Clear();
 			downSoon.Clear();
-			upSoon.Clear();
 			down.Clear();
-			up.Clear();
 		}
 
 		public static float GetAxis(string axisName) => axes.TryGetValue(axisName, out float v) ? v : 0f;
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => down.Contains(key);
-		public static bool GetKeyUp(KeyCode key) => up.Contains(key);
 	}
 
-	public enum KeyCode
-	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow,
-		LeftShift = 304, LeftControl = 306, Mouse0 = 323,
-	}
+	public enum KeyCode { Space = 32, D = 100 }
 }

@@ -1,24 +1,18 @@
 // Stand-in for the Unity engine (UnityEngine): math types Vector2, Vector3, Quaternion, Color, Mathf, Random, AnimationCurve.
 using System;
-using System.Globalization;
-using System.Linq;
-using Newtonsoft.Json;
 
 namespace UnityEngine
 {
-	[Serializable, JsonObject(MemberSerialization.Fields)]
 	public struct Vector2
 	{
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 	}
 
-	[Serializable, JsonObject(MemberSerialization.Fields)]
 	public struct Vector3
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3(float x, float y) : this(x, y, 0) { }
 
 		public static Vector3 zero => new Vector3(0, 0, 0);
 		public static Vector3 one => new Vector3(1, 1, 1);
@@ -52,10 +46,8 @@ namespace UnityEngine
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
 		public override int GetHashCode() => HashCode.Combine(x, y, z);
-		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", x, y, z);
 	}
 
-	[Serializable, JsonObject(MemberSerialization.Fields)]
 	public struct Quaternion
 	{
 		public float x, y, z, w;
@@ -77,8 +69,6 @@ namespace UnityEngine
 				m[2, 0] * v.x + m[2, 1] * v.y + m[2, 2] * v.z);
 		}
 
-		public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 0.999999f;
-		public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 		public override bool Equals(object o) => o is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w;
 		public override int GetHashCode() => HashCode.Combine(x, y, z, w);
 
@@ -114,7 +104,6 @@ namespace UnityEngine
 
 		// Unity's Euler order: z first, then x, then y (rotation = Ry * Rx * Rz).
 		public static Quaternion Euler(float x, float y, float z) => AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-		public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 		public Vector3 eulerAngles
 		{
 			get
@@ -134,7 +123,6 @@ namespace UnityEngine
 				}
 				return new Vector3(Deg(ex), Deg(ey), Deg(ez));
 			}
-			set => this = Euler(value);
 		}
 		static float Deg(float rad) => Mathf.Repeat(rad * Mathf.Rad2Deg, 360f);
 
@@ -145,7 +133,6 @@ namespace UnityEngine
 			return new Quaternion(n.x * s, n.y * s, n.z * s, (float)Math.Cos(h));
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 		public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
 		{
 			Vector3 f = forward.normalized;
@@ -174,15 +161,12 @@ namespace UnityEngine
 		}
 	}
 
-	[Serializable, JsonObject(MemberSerialization.Fields)]
 	public struct Color
 	{
 		public float r, g, b, a;
-		public Color(float r, float g, float b, float a = 1f) { this.r = r; this.g = g; this.b = b; this.a = a; }
-		public static Color white => new Color(1, 1, 1);
-		public static bool operator ==(Color x, Color y) => x.r == y.r && x.g == y.g && x.b == y.b && x.a == y.a;
-		public static bool operator !=(Color x, Color y) => !(x == y);
-		public override bool Equals(object o) => o is Color c && this == c;
+		public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
+		public static Color white => new Color(1, 1, 1, 1);
+		public override bool Equals(object o) => o is Color c && r == c.r && g == c.g && b == c.b && a == c.a;
 		public override int GetHashCode() => HashCode.Combine(r, g, b, a);
 	}
 
@@ -193,11 +177,9 @@ namespace UnityEngine
 
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
-		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Clamp01(float v) => Clamp(v, 0f, 1f);
 		public static float Sign(float f) => f >= 0f ? 1f : -1f;
 		public static float Sin(float f) => (float)Math.Sin(f);
-		public static float Atan(float f) => (float)Math.Atan(f);
 		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 		public static float Exp(float power) => (float)Math.Exp(power);
 		// Unity rounds halves to the even number, as Math.Round does.
@@ -233,31 +215,27 @@ namespace UnityEngine
 	public static class Random
 	{
 		static readonly System.Random rng = new System.Random();
-		public static float Range(float min, float max) => min + (max - min) * (float)rng.NextDouble();
-		public static int Range(int min, int max) => min < max ? rng.Next(min, max) : min;
+		public static int Range(int min, int max) => rng.Next(min, max);
 	}
 
-	[Serializable]
 	public struct Keyframe
 	{
 		public float time, value;
 		public Keyframe(float time, float value) { this.time = time; this.value = value; }
 	}
 
-	// Evaluate interpolates linearly between the keys (Unity uses the keys' tangents) and holds the end values outside them.
+	// Evaluate interpolates linearly between the keys, given in time order (Unity uses the keys' tangents), and holds the end values outside them.
 	[Serializable]
 	public class AnimationCurve
 	{
 		public Keyframe[] keys;
-		public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
+		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 		public float Evaluate(float time)
 		{
-			Keyframe[] k = keys.OrderBy(x => x.time).ToArray();
-			if (k.Length == 0) return 0f;
-			if (time <= k[0].time) return k[0].value;
-			for (int i = 1; i < k.Length; i++)
-				if (time <= k[i].time) return Mathf.Lerp(k[i - 1].value, k[i].value, (time - k[i - 1].time) / (k[i].time - k[i - 1].time));
-			return k[k.Length - 1].value;
+			if (time <= keys[0].time) return keys[0].value;
+			for (int i = 1; i < keys.Length; i++)
+				if (time <= keys[i].time) return Mathf.Lerp(keys[i - 1].value, keys[i].value, (time - keys[i - 1].time) / (keys[i].time - keys[i - 1].time));
+			return keys[keys.Length - 1].value;
 		}
 	}
 }

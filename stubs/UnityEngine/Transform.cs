@@ -28,7 +28,7 @@ namespace UnityEngine
 			get => parentT is null ? lr : parentT.rotation * lr;
 			set => lr = parentT is null ? value : Quaternion.Inverse(parentT.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Vector3 lossyScale => parentT is null ? ls : Vector3.Scale(parentT.lossyScale, ls);
 		public Vector3 forward => rotation * Vector3.forward;
 		public Vector3 right => rotation * Vector3.right;
@@ -58,15 +58,6 @@ namespace UnityEngine
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 		public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
-
-		// Children by name, a path "a/b" going down one level a name; inactive ones too.
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string n in path.Split('/'))
-				if ((t = t.children.FirstOrDefault(c => c.name == n)) is null) return null;
-			return t;
-		}
 
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)

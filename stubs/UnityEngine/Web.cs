@@ -30,12 +30,10 @@ namespace UnityEngine
 	}
 
 	/// <summary>The GET is done when the WWW is made; yielding it goes straight on.</summary>
-	public class WWW : CustomYieldInstruction, IDisposable
+	public class WWW : CustomYieldInstruction
 	{
-		public byte[] bytes { get; }
+		readonly byte[] bytes;
 		public string error { get; }
-		public bool isDone => true;
-		public string text => Encoding.UTF8.GetString(bytes);
 		public override bool keepWaiting => false;
 
 		public WWW(string url)
@@ -50,50 +48,39 @@ namespace UnityEngine
 			texture.width = png ? bytes[16] << 24 | bytes[17] << 16 | bytes[18] << 8 | bytes[19] : 8;
 			texture.height = png ? bytes[20] << 24 | bytes[21] << 16 | bytes[22] << 8 | bytes[23] : 8;
 		}
-
-		public void Dispose() { }
 	}
 
 	public class WWWForm
 	{
 		internal readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) => fields.Add(new KeyValuePair<string, string>(fieldName, value));
-		public void AddField(string fieldName, int i) => AddField(fieldName, i.ToString());
 	}
 }
 
 namespace UnityEngine.Networking
 {
-	public class UnityWebRequest : IDisposable
+	public class UnityWebRequest
 	{
 		WWWForm form;
-		public string url { get; set; }
-		public string method { get; set; }
+		string url;
 		/// <summary>True when the connection failed (not for an HTTP error status).</summary>
 		public bool isError { get; private set; }
 		public string error { get; private set; }
-		public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
+		public DownloadHandler downloadHandler { get; } = new DownloadHandler();
 
-		public static UnityWebRequest Post(string uri, WWWForm formData) => new UnityWebRequest { url = uri, method = "POST", form = formData };
+		public static UnityWebRequest Post(string uri, WWWForm formData) => new UnityWebRequest { url = uri, form = formData };
 
 		/// <summary>Posts the form (application/x-www-form-urlencoded) and waits for the answer.</summary>
 		public AsyncOperation Send()
 		{
-			var request = new HttpRequestMessage(new HttpMethod(method), url);
-			if (form is not null) request.Content = new FormUrlEncodedContent(form.fields);
-			(byte[] body, string err, bool failed) = Http.Send(request);
-			downloadHandler.data = body;
-			error = err;
-			isError = failed;
+			(downloadHandler.data, error, isError) = Http.Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(form.fields) });
 			return new AsyncOperation();
 		}
-
-		public void Dispose() { }
 	}
 
 	public class DownloadHandler
 	{
-		public byte[] data { get; internal set; } = new byte[0];
+		internal byte[] data;
 		public string text => Encoding.UTF8.GetString(data);
 	}
 }
