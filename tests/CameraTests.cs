@@ -123,11 +123,15 @@ public class CameraTests
 		Assert.Equal(-600f, T("Pages").localPosition.x, 0);
 		UIButton tab1 = Game.Get<UIButton>("Tab1"), tab2 = Game.Get<UIButton>("Tab2");
 		Assert.Equal((Color.white, tab2.disabledColor), (tab1.defaultColor, tab2.defaultColor));
-		// Without centering, the clipped panel springs to the page.
-		Host.Set(Game.Get<GoCenterOnChildButton>("Tab1"), "center", null);
+		// Back to the first page from the scrolled view.
 		Game.Tap("Tab1");
 		Engine.Run(2f);
 		Assert.Equal(0f, T("Pages").localPosition.x, 0);
+		// Without centering, the clipped panel springs to the page.
+		Host.Set(Game.Get<GoCenterOnChildButton>("Tab2"), "center", null);
+		Game.Tap("Tab2");
+		Engine.Run(2f);
+		Assert.Equal(-600f, T("Pages").localPosition.x, 0);
 	}
 
 	[Fact]

@@ -12,6 +12,12 @@ public class UIPanel : MonoBehaviour
 	public UIDrawCall.Clipping clipping;
 	public Transform cachedTransform { get { return transform; } }
 	public GameObject cachedGameObject { get { return gameObject; } }
+
+	// As NGUI: the clip offset moves opposite to the panel as it scrolls from where it woke, so it is
+	// the view centre in the panel's own space.
+	private Vector3 start;
+	private void Awake() { start = transform.localPosition; }
+	internal Vector3 clipOffset { get { return start - transform.localPosition; } }
 }
 
 public class UIScrollView : MonoBehaviour
@@ -60,15 +66,15 @@ public class UICenterOnChild : MonoBehaviour
 	public delegate void OnCenterCallback(GameObject centeredObject);
 	public OnCenterCallback onCenter;
 
-	// Springs the parent panel (at NGUI's default strength 8) so the target sits at the panel's origin,
-	// along the axes its scroll view moves.
+	// Springs the parent panel (at NGUI's default strength 8) so the target sits at the panel's view
+	// centre, along the axes its scroll view moves.
 	public void CenterOn(Transform target)
 	{
 		UIPanel panel = GetComponentInParent<UIPanel>();
 		if (target != null && panel != null)
 		{
 			Transform pt = panel.cachedTransform;
-			Vector3 offset = pt.InverseTransformPoint(target.position);
+			Vector3 offset = pt.InverseTransformPoint(target.position) - panel.clipOffset;
 			UIScrollView sv = panel.GetComponent<UIScrollView>();
 			if (sv != null && !sv.canMoveHorizontally)
 				offset.x = 0f;
