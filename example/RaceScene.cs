@@ -36,8 +36,6 @@ public static partial class Host
 		pivot.AddComponent<PivotVibration>();
 		Obj("Camera", pivot).AddComponent<Camera>().fieldOfView = 60f;
 		VehicleCamera vehicleCamera = Add<VehicleCamera>(rig, "target", player.transform, "vehicleController", player);
-		Add<LevelManager>(level, "vehicleCamera", vehicleCamera,
-			"cameraSettings", new CameraSettings { smoothFollowPos = driverFront, frontViewPos = frontView, backViewPos = backView });
 
 		GameObject trees = Obj("Trees");
 		GameObject sun = Obj("Light");
@@ -49,8 +47,10 @@ public static partial class Host
 		GameObject hud = Obj("Hud", uiRoot);
 		Add<PosTextUI>(Label("Pos", hud).gameObject, "unit", true);
 		Label("Overtakes", hud).gameObject.AddComponent<OvertakesTextUI>();
-		Obj("Results", hud, false);
-		Label("RoundPos", Find("Results", hud)).gameObject.AddComponent<RoundPosText>();
+		GameObject results = Obj("Results", hud, false);
+		Label("RoundPos", results).gameObject.AddComponent<RoundPosText>();
+		Add<LevelManager>(level, "vehicleCamera", vehicleCamera, "resultsPanel", results,
+			"cameraSettings", new CameraSettings { smoothFollowPos = driverFront, frontViewPos = frontView, backViewPos = backView });
 		LoadingScreen(uiRoot).SetActive(true);
 	}
 

@@ -38,6 +38,8 @@ public class LevelManager : MonoBehaviour
 
 	[SerializeField] private VehicleCamera vehicleCamera;
 	[SerializeField] private CameraSettings cameraSettings;
+	// Shown when the round ends, once the results are kept.
+	[SerializeField] private GameObject resultsPanel;
 
 	private float countDown;
 	// A round is counted once, however often a lost round is ended again.
@@ -111,7 +113,8 @@ public class LevelManager : MonoBehaviour
 
 	/// <summary>
 	/// Counts the round for the mode type: a cup for a finished 1st place, the best distance and
-	/// the overtakes; then saves the statistics and turns the camera to the finish view.
+	/// the overtakes; then saves the statistics, turns the camera to the finish view and shows the
+	/// results.
 	/// </summary>
 	void EndRound ()
 	{
@@ -128,6 +131,7 @@ public class LevelManager : MonoBehaviour
 		stats.totalOvertake += player.overtakes;
 		ES2.Save (statics, Db.playerStatistics);
 		vehicleCamera.RoundFinished ();
+		resultsPanel.SetActive (true);
 	} // end private void
 
 	/// <summary>

@@ -71,7 +71,7 @@ public class RaceTests
 		Assert.True(LevelManager.Instance.isPlayingState);
 		Host.Command("move PlayerCar 0 0 60");
 		Assert.Equal(LevelState.Finished, LevelManager.Instance.levelState);
-		Host.Find("Results").SetActive(true);
+		Assert.True(Host.Find("Results").activeSelf);
 		Assert.Equal("1st", Text("RoundPos"));
 		PlayerStatistics saved = ES2.Load<PlayerStatistics>(Db.playerStatistics);
 		ModeStatistics offroad = saved.modes["Offroad"];
