@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// A track's scene: the round (LevelManager, CachedComponents), the waypoints of the track's
 /// centre line, the player's car and two AI cars, the camera rig, the scene's light and optional
-/// objects, the road, the HUD labels and the loading screen.
+/// objects, the road and the HUD labels. Its loading screen is the garage's, in the menu scene.
 /// </summary>
 public static partial class Host
 {
@@ -51,7 +51,6 @@ public static partial class Host
 		Label("RoundPos", results).gameObject.AddComponent<RoundPosText>();
 		Add<LevelManager>(level, "vehicleCamera", vehicleCamera, "resultsPanel", results,
 			"cameraSettings", new CameraSettings { smoothFollowPos = driverFront, frontViewPos = frontView, backViewPos = backView });
-		LoadingScreen(uiRoot).SetActive(true);
 	}
 
 	static VehicleController Car(string name, float z)

@@ -23,6 +23,13 @@ public class RaceTests
 		return gm;
 	}
 
+	// An Offroad race from the menu: the garage's loading screen shows until the track's scene loads.
+	static void SelectAndGo()
+	{
+		foreach (string button in new[] { "PlayButton", "OffroadButton", "TracksGarageButton", "SelectAndGo" })
+			Game.Tap(button);
+	}
+
 	static string Text(string name) => Game.Get<UILabel>(name).text;
 
 	static string[] Stats() => new[] { "totalCups", "bestDistance", "totalOvertake", "ModeBg" }
@@ -36,11 +43,10 @@ public class RaceTests
 		offroad.totalCups = 2;
 		offroad.bestDistance = 1500f;
 		offroad.totalOvertake = 1234;
-		foreach (string button in new[] { "PlayButton", "OffroadButton", "TracksGarageButton", "SelectAndGo" })
-			Game.Tap(button);
+		SelectAndGo();
+		Assert.Equal(new[] { "2", "1.5 km", "1,234", "offroad" }, Stats());
 		Engine.RunUntil(() => SceneManager.GetActiveScene().name == "Desert", 6f);
 		Engine.Frame();
-		Assert.Equal(new[] { "2", "1.5 km", "1,234", "offroad" }, Stats());
 		Assert.Contains("screen SELECT MODE", FirebaseAnalytics.logged);
 		Assert.Contains("event new_game mode=Offroad track=Desert Run vehicle=SubaruXV level=1", FirebaseAnalytics.logged);
 
@@ -77,8 +83,9 @@ public class RaceTests
 		ModeStatistics offroad = saved.modes["Offroad"];
 		Assert.Equal((1, 1, 2), (saved.totalPlayed, offroad.totalCups, offroad.totalOvertake));
 		Assert.Equal(1660f, offroad.bestDistance, 1);
-		SceneManager.LoadScene("Desert");
+		SceneManager.LoadScene(Host.menuScene);
 		Engine.Frame();
+		SelectAndGo();
 		Assert.Equal(new[] { "1", "1.7 km", "2", "offroad" }, Stats());
 	}
 

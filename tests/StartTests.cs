@@ -51,6 +51,7 @@ public class StartTests
 		Game.Start("Forest", "Demo");
 		GameManager gm = GameManager.Instance;
 		Assert.Contains(", game Demo on Forest with 5 missions", Host.Command("show"));
+		Assert.DoesNotContain(Debug.logs, line => line.Contains("Exception"));
 		Assert.Equal(new[] { MissionType.Distance, MissionType.Survival, MissionType.Overtake, MissionType.Classic, MissionType.TimeTrial },
 			gm.missions.Select(m => m.missionType));
 		Assert.True(gm.HasCountDownTimer());
