@@ -169,7 +169,6 @@ public static partial class Host
 		MenuButton("ProfileButton", mainPanel, profile);
 		MenuButton("FriendsButton", mainPanel, friends);
 		MenuButton("OptionsButton", mainPanel, options);
-		Button("GarageButton", mainPanel, menuManager, "GoToGarage");
 		Button("ChallengesButton", mainPanel, menuManager, "GoToChallenges");
 		Button("StoreFreeButton", mainPanel, menuManager, "GoToStoreFree");
 		Button("NothingButton", mainPanel).AddComponent<MenuButton>();

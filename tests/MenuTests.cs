@@ -111,12 +111,13 @@ public class MenuTests
 	public void GarageOpensItsObjectsAndBackRestoresThem()
 	{
 		Game.Start();
-		Game.Tap("GarageButton");
+		foreach (string button in new[] { "PlayButton", "AsphaltButton", "TracksGarageButton" })
+			Game.Tap(button);
 		Assert.True(On("Garage") && On("GarageObj") && On("Back"));
-		Assert.False(On("BaseBg") || On("MainMenu"));
+		Assert.False(On("BaseBg") || On("Tracks"));
 		Assert.Equal("GARAGE", History[^1].titleLocalizeKey);
 		Game.Tap("Back");
-		Assert.True(On("BaseBg") && On("MainMenu"));
+		Assert.True(On("BaseBg") && On("Tracks"));
 		Assert.False(On("Garage") || On("GarageObj"));
 	}
 
