@@ -59,23 +59,4 @@ public static partial class Host
 		car.transform.position = new Vector3(0f, 0f, z);
 		return car.AddComponent<VehicleController>();
 	}
-
-	/// <summary>
-	/// The loading screen (inactive): LevelLoading with the player's totals and the mode's
-	/// background.
-	/// </summary>
-	static GameObject LoadingScreen(GameObject parent)
-	{
-		GameObject loading = Obj("Loading", parent, false);
-		LevelLoading levelLoading = loading.AddComponent<LevelLoading>();
-		foreach (string stat in new[] { "totalCups", "bestDrift", "bestDistance", "totalOvertake", "bestPos" })
-		{
-			Set(levelLoading, stat, Label(stat, loading));
-			Set(levelLoading, stat + "Golge", Label(stat + "Golge", loading));
-		}
-		Set(levelLoading, "modeBg", Obj("ModeBg", loading).AddComponent<UITexture>());
-		foreach (string mode in new[] { "asphalt", "rally", "offroad" })
-			Set(levelLoading, mode, new Texture2D(4, 4) { name = mode });
-		return loading;
-	}
 }
