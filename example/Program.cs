@@ -18,8 +18,9 @@ public static class Program
 			if (output.Length > 0)
 				Console.WriteLine(output);
 		}
-		// As Unity's player quits: the process ends with the threads the scripts started
-		// (TestNodejs2's reader is blocked in a read).
+		// As Unity's player quits: every object is destroyed, then the process ends with any
+		// thread the scripts left running.
+		UnityEngine.Engine.Reset();
 		Environment.Exit(0);
 	}
 }

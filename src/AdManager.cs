@@ -351,6 +351,7 @@ public class AdManager : MonoBehaviour {
         }
         // Every network was tried and none became ready.
         rewardedIsCaching = false;
+        odulluReklamCekiyorum = false;
     }
 
     private bool RewardedAdExists(VOAd ad)
@@ -516,6 +517,7 @@ public class AdManager : MonoBehaviour {
         {
             return;
         }
+        inerstitialIsCaching = true;
         StartCoroutine(CacheInterstitialCoroutine());
     }
 
@@ -549,6 +551,7 @@ public class AdManager : MonoBehaviour {
             yield return null;
         }
         inerstitialIsCaching = false;
+        interstitialCekiyorum = false;
     }
 
     public bool interstitialReady

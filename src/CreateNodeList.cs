@@ -91,7 +91,10 @@ public class CreateNodeList : MonoBehaviour
     public void CreateNodes (bool refresh = false)
     {
         if (refresh == false)
+        {
             grid.transform.ClearNodes();
+            createdNodes = new List<CreatedListNode>();
+        } // end if
         else
         {
             if (createdNodes.Count > 0)
@@ -181,8 +184,6 @@ public class CreateNodeList : MonoBehaviour
                 noObjectMsg.SetActive(false);
         }
         
-        // Nodes are appended without clearing createdNodes, so a rebuild without OnDisable adds
-        // duplicates to the list.
         for (int i = 0; i < objects.Count; i++)
         {
             GameObject p = Custom.CreateObject(prefab, grid.transform);

@@ -336,13 +336,10 @@ public class GameBase : GameSettings
 	}
 
 	/// <summary>
-	/// Writes to the existing mode before replacing it, so mode must not be null here, and the
-	/// modeCore set here is not passed to the new Demo.
+	/// The demo gets a mode core of the Rally type.
 	/// </summary>
 	public void CreateDemoGame()
 	{
-		mode.modeCore = new ModeCore();
-		mode.modeCore.modeType = typeof(Rally);
 		LevelValues levelValues = new LevelValues();
 		levelValues.track = SceneManager.GetActiveScene().name;
 		levelValues.aiCount = 0;
@@ -368,6 +365,8 @@ public class GameBase : GameSettings
 		array[4].id = "regular5";
 		array[4].missionType = MissionType.TimeTrial;
 		mode = new Demo(levelValues, array);
+		mode.modeCore = new ModeCore();
+		mode.modeCore.modeType = typeof(Rally);
 		isGameReady = true;
 	}
 

@@ -24,12 +24,14 @@ public class GoCenterOnChildButton : MonoBehaviour
 
     private void OnEnable ()
 	{
-		center.onCenter += OnCenter;
+		if (center != null)
+			center.onCenter += OnCenter;
 	} // end private void
 	
 	private void OnDisable () 
 	{
-		center.onCenter -= OnCenter;
+		if (center != null)
+			center.onCenter -= OnCenter;
 	} // end private void
 
 	private void OnCenter (GameObject go)
@@ -80,6 +82,7 @@ public class GoCenterOnChildButton : MonoBehaviour
         else
         {
             button.defaultColor = button.disabledColor;
+            button.hover = button.disabledColor;
         }
     } // end public void
 } // end public class

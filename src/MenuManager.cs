@@ -112,9 +112,9 @@ internal class MenuManager : MenuUIManager
 		if (GameManager.menuHistory.Count > 0)
 			lastWindow = GameManager.menuHistory[GameManager.menuHistory.Count - 1];
 
-		// Windows are compared by menu tree, so reopening the current tree adds no history entry,
-		// and all windows without a tree count as the same one.
-		if (lastWindow.menuTree != _window.menuTree)
+		// Windows are compared by menu tree, so reopening the current tree adds no history entry;
+		// a window without a tree is the same one only as the same window.
+		if (lastWindow.menuTree != _window.menuTree || (_window.menuTree == null && lastWindow != _window))
 			GameManager.menuHistory.Add(_window);
 
 		ShowBackButton(!_window.isPopup && GameManager.menuHistory.Count > 1);

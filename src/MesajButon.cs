@@ -31,6 +31,8 @@ public class MesajButon : MonoBehaviour
 	[SerializeField] private List<Mesaj> mesajlar = new List<Mesaj>();
 	private List<string> gorulduMesajlar = new List<string>();
 	private static bool sunucuyaBakalimMi = true;
+	// The server's messages of this session: fetched once, listed again on each enable.
+	private static List<Mesaj> sunucuMesajlari = new List<Mesaj>();
 
 
 	IEnumerator CheckMessages ()
@@ -71,12 +73,13 @@ public class MesajButon : MonoBehaviour
 			object server_msgs = null;
 
 			if (response.TryGetValue ("msgs", out server_msgs)) {
-				mesajlar = Json.decodeObject<List<Mesaj>>(server_msgs);
+				sunucuMesajlari = Json.decodeObject<List<Mesaj>>(server_msgs);
 			}
 
 			sunucuyaBakalimMi = false;
 		}
 
+		mesajlar = new List<Mesaj> (sunucuMesajlari);
 		Diger ();
 		GorulduEle ();
 

@@ -53,7 +53,7 @@ public class Oyunlarimiz : MonoBehaviour {
     }
     bool gosterimSayisiTamam() // max gosterim yediyse otomatik goremez
     {
-        return ES2.Load<int>("oyunGosterim") < max_gosterim;
+        return ES2.Exists("oyunGosterim") == false || ES2.Load<int>("oyunGosterim") < max_gosterim;
     }
     void Gosterdim()
     {
@@ -256,9 +256,8 @@ public class Oyunlarimiz : MonoBehaviour {
 
     public void Disable()
     {
-        // Stopping by name does not stop a coroutine started with an IEnumerator, so a fetch in
-        // progress may still finish.
-        StopCoroutine("OyunlariCek");
+        // A fetch or download in progress stops too.
+        StopAllCoroutines();
         enabled = false;
     }
     #endregion

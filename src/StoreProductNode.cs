@@ -21,18 +21,21 @@ public class StoreProductNode : MonoBehaviour {
     public void SetCoin(int ind, MarketUrun product) {
         urun = product;        
         if (product == null) {
+            // Hiding the node alone leaves a gap in the NGUI grid; Reposition closes it. The grid
+            // is found while the node is still active. This assumes a UIGrid parent, otherwise
+            // the call throws.
+            UIGrid grid = GetComponentInParent<UIGrid>();
             gameObject.SetActive(false);
-            // Hiding the node alone leaves a gap in the NGUI grid; Reposition closes it. This
-            // assumes a UIGrid parent, otherwise the call throws.
-            GetComponentInParent<UIGrid>().Reposition();
+            grid.Reposition();
             return;
         }
 
         // A product without an id or a store price string cannot be bought or shown, so it is
         // treated like a missing one.
         if (string.IsNullOrEmpty(product.urunId) || string.IsNullOrEmpty(product.marketFiyat)) {
+            UIGrid grid = GetComponentInParent<UIGrid>();
             gameObject.SetActive(false);
-            GetComponentInParent<UIGrid>().Reposition();
+            grid.Reposition();
             return;
         }
 

@@ -212,8 +212,10 @@ private void OnDisable()
 			if(!GameManager.Instance.CanUseFreeProduct(StoreManager.Instance.freeProducts[i]))
 				continue;
 			MarketBedava marketBedava = StoreManager.Instance.freeProducts[i];
-			// Enum.Parse throws if the server type string has no matching FreeOperation member.
-			FreeOperation fOperation = (FreeOperation)System.Enum.Parse(typeof(FreeOperation), marketBedava.enumTip);
+			// A server type string with no matching FreeOperation member is passed over.
+			FreeOperation fOperation;
+			if (!System.Enum.TryParse(marketBedava.enumTip, out fOperation))
+				continue;
 			
 			if (freeProductsDictionary.ContainsKey (fOperation))
 			{

@@ -66,6 +66,21 @@ public class TestNodejs2 : MonoBehaviour {
 	void Start () {
 		StartServer();
 	}
+
+	/// <summary>
+	/// The connection ends with this object: shut down, the reader's blocked read gives no line,
+	/// so its thread ends; a later StartServer connects again.
+	/// </summary>
+	void OnDestroy () {
+		if (client == null)
+			return;
+		Thread thread = networkThread;
+		client.Client.Shutdown(SocketShutdown.Both);
+		if (thread != null)
+			thread.Join();
+		client.Close();
+		client = null;
+	}
 	
 	// Update is called once per frame
 	void Update () {
@@ -85,11 +100,12 @@ public class TestNodejs2 : MonoBehaviour {
 		// before the receive thread exists.
 		Connect();
 		networkThread = new Thread(new ThreadStart(delegate {
-			// Nothing here sets reader back to null, so the loop only ends if a read throws; a
-			// null line from a closed stream is still queued.
+			// The loop ends when the connection is closed: the read then gives no line.
 			while(reader != null)
 			{
 				NodeMsg msg = NodeMsg.ReadFromStream();
+				if (msg == null || msg.msg == null)
+					break;
 				AddItemToQueue(msg);
 			}
 			// Clears the field so a later StartServer call can start a new thread.
@@ -104,8 +120,8 @@ public class TestNodejs2 : MonoBehaviour {
 
 	static void Connect()
 	{
-		// Only the first call opens the socket; later calls reuse the same stream, reader and
-		// writer.
+		// Only a call with no connection open opens the socket; later calls reuse the same stream,
+		// reader and writer.
 		if (client == null)
 		{
 			string server = "crossover.example";

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// A race track: its scene, shown name and layout, and its timer per vehicle level, which
-/// TrackObj.Init turns into the two lookups.
+/// A race track: its scene, shown name and layout, and its timer and AI count per vehicle level,
+/// which TrackObj.Init turns into the two lookups.
 /// </summary>
 [Serializable]
 public class Track
@@ -20,6 +20,8 @@ public class Track
 	public Cubemap cubemap;
 
 	public List<TrackValue> timers = new List<TrackValue>();
+
+	public List<TrackValue> aiCounts = new List<TrackValue>();
 
 	[NonSerialized]
 	public Dictionary<int, float> timersByVehicleLevel = new Dictionary<int, float>();

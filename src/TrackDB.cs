@@ -85,8 +85,7 @@ public class TrackObj : ScriptableObject
     public Track m_track = new Track();
  
     /// <summary>
-    /// The same value feeds both maps: a timer of 4.7 stores 4.7 as the timer and 4 as the AI
-    /// count, truncated.
+    /// The timers feed the timer map, the AI counts the AI count map (truncated).
     /// </summary>
     public void Init()
     {
@@ -96,7 +95,9 @@ public class TrackObj : ScriptableObject
             // calls add nothing.
             if (!m_track.timersByVehicleLevel.ContainsKey(trl.vehicleLevel))
                 m_track.timersByVehicleLevel.Add(trl.vehicleLevel, trl.val);
-
+        }
+        foreach (TrackValue trl in m_track.aiCounts)
+        {
             if (!m_track.aiCountByVehicleLevel.ContainsKey(trl.vehicleLevel))
                 m_track.aiCountByVehicleLevel.Add(trl.vehicleLevel, (int)trl.val);
         }

@@ -8,8 +8,8 @@ public class TrackObjTest : MonoBehaviour
  
 	void Update () 
 	{
-        // 3 ahead of and 2 below trans, turned with it; dist and downDist are not used.
-        Vector3 targetPos = trans.position + trans.TransformDirection(Vector3.forward * 3f) + trans.TransformDirection(Vector3.down * 2f);
+        // dist ahead of (behind, when negative) and downDist below trans, turned with it.
+        Vector3 targetPos = trans.position + trans.TransformDirection(Vector3.forward * dist) + trans.TransformDirection(Vector3.down * downDist);
         transform.position = targetPos;
 		transform.rotation = trans.rotation;
 	}

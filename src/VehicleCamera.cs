@@ -164,10 +164,13 @@ public class VehicleCamera : MonoBehaviour
 
     /// <summary>
     /// Pressing stores the current pose and releasing puts it back. While pressed, DoMode only
-    /// copies the back view, so the follow state resumes where it stopped.
+    /// copies the back view, so the follow state resumes where it stopped. A release with no
+    /// press before it has no pose to put back and changes nothing.
     /// </summary>
     public void BackCamera(bool isPressed)
     {
+        if (isPressed == false && isBackCameraActive == false)
+            return;
         isBackCameraActive = isPressed;
 
         if (self == null) return;
@@ -569,7 +572,7 @@ public class VehicleCamera : MonoBehaviour
 
             // When reversing, the camera pulls back toward the resting FOV and a shorter target
             // distance.
-            if (positive < 0)
+            else if (positive < 0)
             {
                 distFactor = Mathf.SmoothDamp(distFactor, -1f, ref sVel, Time.deltaTime * 13f);
                 cam.fieldOfView = Mathf.SmoothDamp(cam.fieldOfView, orgFOV, ref fVel, Time.deltaTime * zoomSpeed);

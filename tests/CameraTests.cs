@@ -81,9 +81,12 @@ public class CameraTests
 		Assert.True(fromCar.x > 1.5f && fromCar.z > 2.5f);
 		Assert.InRange(rig.rotation.eulerAngles.y, 200f, 225f);
 
-		// Handed no points, the camera finds them by name under its target.
+		// Handed no points, the camera finds them by name under its target. With no back view
+		// pressed, the rig stays where it is.
 		cam.target = T("PlayerCar");
+		(Vector3, Quaternion) end = (rig.position, rig.rotation);
 		cam.DoCameraSettings(new CameraSettings());
+		Assert.Equal(end, (rig.position, rig.rotation));
 		Engine.Frame();
 		CameraSettings found = Game.Field<CameraSettings>(cam, "settings");
 		Assert.Equal(new[] { "DriverFrontPos", "FrontViewPos", "BackViewPos" }, new[] { found.smoothFollowPos.name, found.frontViewPos.name, found.backViewPos.name });
@@ -129,19 +132,23 @@ public class CameraTests
 		Assert.Equal(0f, T("Pages").localPosition.x, 0);
 		// Without centering, the clipped panel springs to the page.
 		Host.Set(Game.Get<GoCenterOnChildButton>("Tab2"), "center", null);
+		Host.Find("Tab2").SetActive(false);
+		Host.Find("Tab2").SetActive(true);
+		Assert.False(Game.Logged("Exception"));
 		Game.Tap("Tab2");
 		Engine.Run(2f);
 		Assert.Equal(-600f, T("Pages").localPosition.x, 0);
 	}
 
 	[Fact]
-	public void TheTrackFollowerKeepsAheadOfItsTransformAndTheLerpGoesFrom100To500()
+	public void TheTrackFollowerKeepsDistAndDownDistFromItsTransformAndTheLerpGoesFrom100To500()
 	{
 		Game.Start("TrackObjTest");
 		T("Target").position = new Vector3(10f, 0f, 0f);
 		T("Target").rotation = Quaternion.Euler(0f, 90f, 0f);
 		Engine.Frame();
-		Assert.True((new Vector3(13f, -2f, 0f) - T("Follower").position).magnitude < 0.01f);
+		// dist -5: five behind the target, which faces +x; downDist 3: three below it.
+		Assert.True((new Vector3(5f, -3f, 0f) - T("Follower").position).magnitude < 0.01f);
 		Assert.Equal(90f, T("Follower").rotation.eulerAngles.y, 1);
 
 		Game.Start("GoToValueInTime");

@@ -118,5 +118,10 @@ public class ListTests
 		Assert.Same(game, Grid("NewGameList").GetChild(0));
 		Listed("ProductList", StoreManager.Instance.products);
 		Listed("NewGameList", StoreManager.Instance.newGames);
+
+		// Built again with no disable between, each item has one node.
+		CreateNodeList games = Game.Get<CreateNodeList>("NewGameList");
+		games.CreateNodes();
+		Assert.Equal(StoreManager.Instance.newGames.Count, games.createdNodes.Count);
 	}
 }

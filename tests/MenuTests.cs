@@ -33,6 +33,14 @@ public class MenuTests
 		Assert.True(On("Intro") && On("Back"));
 		Assert.False(On("MainMenu"));
 		Assert.Equal(2, History.Count);
+		// The garage over the intro is a window of its own: back closes it to the intro.
+		MenuManager.Instance.GoToGarage();
+		Assert.True(On("Garage") && On("GarageObj"));
+		Assert.Equal(3, History.Count);
+		Game.Tap("Back");
+		Assert.True(On("Intro"));
+		Assert.False(On("Garage") || On("GarageObj"));
+		Assert.Equal(2, History.Count);
 		Game.Tap("Back");
 		Assert.True(On("MainMenu"));
 		Assert.False(On("Intro") || On("Back"));

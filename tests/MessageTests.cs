@@ -62,10 +62,11 @@ public class MessageTests
 		Engine.Run(1.1f);
 		Assert.Equal(money + 500, GameManager.Instance.finance.money);
 
-		// Later in the session no new fetch: the server's messages are gone.
+		// Later in the session no new fetch: the server's messages stay, less the one seen.
 		Reenable("MesajButon");
 		Assert.Equal(requests + 1, MessageRequests());
-		Assert.False(Shown("MessageCount"));
+		Assert.Equal("1", Text("MessageCountLabel"));
+		Assert.True(Shown("MessageCount"));
 
 		// A new session fetches again and drops the message already seen.
 		typeof(MesajButon).GetField("sunucuyaBakalimMi", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, true);
@@ -82,6 +83,7 @@ public class MessageTests
 	public void RateUsAfterThreeRacesOnceADay()
 	{
 		GameManager gm = Start();
+		ES2.Save(new List<string> { "msg1", "msg2" }, Db.mesajlar);
 		gm.statics.totalPlayed = 3;
 		ES2.Save(gm.statics, Db.playerStatistics);
 		Reenable("MesajButon");
@@ -112,6 +114,7 @@ public class MessageTests
 	public void FreeCoinsOfferForFewCoinsAndInvitesOnceAnHour()
 	{
 		GameManager gm = Start();
+		ES2.Save(new List<string> { "msg1", "msg2" }, Db.mesajlar);
 		Reenable("MesajButon");
 		Assert.False(Shown("MessageCount"));
 
@@ -167,10 +170,12 @@ public class MessageTests
 		Assert.True(Shown("Banner"));
 	}
 
-	[Fact]
-	public void WithNoGameTheMessageButtonStays()
+	/// <summary>
+	/// The menu once our games have come back, as the server answers them here.
+	/// </summary>
+	static void StartWithGames(string answer)
 	{
-		GameServers.answers["oyunlarimiz"] = "{\"oyunlar\": []}";
+		GameServers.answers["oyunlarimiz"] = answer;
 		try
 		{
 			Game.Start();
@@ -180,9 +185,28 @@ public class MessageTests
 		{
 			GameServers.answers.Remove("oyunlarimiz");
 		}
+	}
+
+	[Fact]
+	public void WithNoGameTheMessageButtonStays()
+	{
+		StartWithGames("{\"oyunlar\": []}");
 		Assert.True(Shown("MesajButon"));
 		Assert.False(Shown("OyunlarimizButon"));
 		Assert.False(Shown("Banner"));
+	}
+
+	[Fact]
+	public void OnTheNextMenuLoadTheGameButtonShowsWithNoShowCountSaved()
+	{
+		// Not shown by itself, so no show is counted.
+		StartWithGames("{\"oyunlar\": [{\"market_url\": \"market://details?id=com.example.driftline\", \"icon_url\": \"http://games.example/img/icon.png\"}], \"otomatik_goster\": false}");
+		Assert.True(Shown("OyunlarimizButon"));
+		Assert.False(ES2.Exists(Db.oyunlarimizGosterim));
+		UnityEngine.SceneManagement.SceneManager.LoadScene(Host.menuScene);
+		Engine.Frame();
+		Assert.True(Shown("OyunlarimizButon"));
+		Assert.False(Shown("MesajButon"));
 	}
 
 	[Fact]

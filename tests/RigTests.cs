@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Linq;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using UnityEngine;
@@ -71,5 +72,27 @@ public class RigTests
 		Assert.Single(Debug.logs);
 		Engine.Frame();
 		Assert.Equal(2, Debug.logs.Count);
+	}
+
+	static T Static<T>(string name) => (T)typeof(TestNodejs2).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+
+	[Fact]
+	public void AClosedConnectionEndsTheReaderAndTheObjectsEndClosesIt()
+	{
+		// The line closed from the far side: the reader ends and queues nothing.
+		Game.Start("TestNodejs2");
+		Thread reader = Static<Thread>("networkThread");
+		Static<TcpClient>("client").Client.Shutdown(SocketShutdown.Receive);
+		Assert.True(reader.Join(5000));
+		Assert.Empty(Static<ICollection>("messageQueue"));
+
+		// Destroyed, as when the game quits: the connection is closed and its reader ends.
+		Game.Start("TestNodejs2");
+		reader = Static<Thread>("networkThread");
+		TcpClient client = Static<TcpClient>("client");
+		Engine.Reset();
+		Assert.False(reader.IsAlive);
+		Assert.Null(client.Client);
+		Assert.Null(Static<TcpClient>("client"));
 	}
 }

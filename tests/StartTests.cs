@@ -113,13 +113,14 @@ public class StartTests
 	}
 
 	[Fact]
-	public void TrackObjKeepsTheFirstTimerOfALevel()
+	public void TrackObjKeepsTheFirstTimerAndAiCountOfALevel()
 	{
 		TrackObj obj = ScriptableObject.CreateInstance<TrackObj>();
 		obj.m_track.timers = new List<TrackValue> { new TrackValue { vehicleLevel = 1, val = 4.7f }, new TrackValue { vehicleLevel = 1, val = 9f } };
+		obj.m_track.aiCounts = new List<TrackValue> { new TrackValue { vehicleLevel = 1, val = 3f }, new TrackValue { vehicleLevel = 1, val = 5f } };
 		obj.Init();
 		Assert.Equal(4.7f, obj.m_track.timersByVehicleLevel.Single().Value);
-		Assert.Equal(4, obj.m_track.aiCountByVehicleLevel[1]);
+		Assert.Equal(3, obj.m_track.aiCountByVehicleLevel.Single().Value);
 	}
 
 	[Fact]

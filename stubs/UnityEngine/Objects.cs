@@ -144,8 +144,7 @@ namespace UnityEngine
 
 		public void StartCoroutine(IEnumerator routine) => Engine.StartRoutine(this, routine);
 		public void StopCoroutine(IEnumerator routine) => Engine.StopRoutines(c => c.owner == this && c.root == routine);
-		// Unity stops by name only the coroutines started by name; the game starts none that way.
-		public void StopCoroutine(string methodName) { }
+		public void StopAllCoroutines() => Engine.StopRoutines(c => c.owner == this);
 
 		public void Invoke(string methodName, float time) =>
 			Engine.invokes.Add(new Engine.Invocation { owner = this, method = methodName, at = Time.time + time, frame = Time.frameCount });
