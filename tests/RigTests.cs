@@ -62,7 +62,7 @@ public class RigTests
 			Host.Command("key D");
 			Assert.True(SpinWait.SpinUntil(() => { Engine.Frame(); return Debug.logs.Count > 0; }, 5000));
 			Assert.Contains(@"\""process\"":\""first_connect\"",\""ok\"":true", Debug.logs.Single());
-			queue = (ICollection)typeof(TestNodejs2).GetField("messageQueue", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+			queue = Static<ICollection>("messageQueue");
 		}
 		Debug.logs.Clear();
 		TestNodejs2.Send();
