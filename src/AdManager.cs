@@ -177,7 +177,7 @@ public class AdManager : MonoBehaviour {
 
         // The check time is stored only after a successful handshake. Request errors and a failed
         // handshake leave it unchanged.
-        ES2.Save(Custom.UtcTimestampNow(), "sonAdCheck");
+        ES2.Save(Custom.UtcTimestampNow(), Db.lastAdCheck);
 
         object show_ad_step = null;
         if (response.TryGetValue("showAdStep", out show_ad_step))

@@ -137,13 +137,13 @@ public class MesajButon : MonoBehaviour
 
 	private bool askRate {
 		get {
-			return GameManager.Instance.statics.totalPlayed >= 3 && (!ES2.Exists ("rateus") || Custom.IsPassTime (ES2.Load<long> ("rateus"), 86400));
+			return GameManager.Instance.statics.totalPlayed >= 3 && (!ES2.Exists (Db.rateTime) || Custom.IsPassTime (ES2.Load<long> (Db.rateTime), 86400));
 		}
 	}
 
 	private bool bedavaKazansinMi {
 		get {
-			return GameManager.Instance.invites.Count < 2 && GameManager.Instance.finance.money < 15000 && (!ES2.Exists ("bedava") || Custom.IsPassTime (ES2.Load<long> ("bedava"), 3600));
+			return GameManager.Instance.invites.Count < 2 && GameManager.Instance.finance.money < 15000 && (!ES2.Exists (Db.bedava) || Custom.IsPassTime (ES2.Load<long> (Db.bedava), 3600));
 		}
 	}
 
@@ -155,8 +155,8 @@ public class MesajButon : MonoBehaviour
 		positiveAction = PositiveAction;
 		negativeAction = NegativeAction;
 		
-		if (ES2.Exists ("Mesajlar")) {
-			gorulduMesajlar = ES2.LoadList<string> ("Mesajlar");
+		if (ES2.Exists (Db.mesajlar)) {
+			gorulduMesajlar = ES2.LoadList<string> (Db.mesajlar);
 		}
 		
 		StartCoroutine(CheckMessages());
@@ -213,7 +213,7 @@ public class MesajButon : MonoBehaviour
 
 		if (!string.IsNullOrEmpty (tiklananMesaj.id) && !gorulduMesajlar.Contains (tiklananMesaj.id)) {
 			gorulduMesajlar.Add (tiklananMesaj.id);
-			ES2.Save (gorulduMesajlar, "Mesajlar");
+			ES2.Save (gorulduMesajlar, Db.mesajlar);
 		}
 
 		mesajlar.RemoveAt(0);
@@ -228,23 +228,23 @@ public class MesajButon : MonoBehaviour
 
 	private void RatePositiveAction ()
 	{
-		ES2.Save (Custom.UtcTimestampNow () + 2592000, "rateus");
+		ES2.Save (Custom.UtcTimestampNow () + 2592000, Db.rateTime);
 	}
 
 	private void RateNegativeAction ()
 	{
-		ES2.Save ((Custom.UtcTimestampNow ()), "rateus");
+		ES2.Save (Custom.UtcTimestampNow (), Db.rateTime);
 	}
 
 	private void FreeCoinPositiveAction ()
 	{
-		ES2.Save ((Custom.UtcTimestampNow ()), "bedava");
+		ES2.Save (Custom.UtcTimestampNow (), Db.bedava);
 		MenuManager.Instance.GoToStoreFree ();
 	}
 
 	private void FreeCoinNegativeAction ()
 	{
-		ES2.Save ((Custom.UtcTimestampNow ()), "bedava");
+		ES2.Save (Custom.UtcTimestampNow (), Db.bedava);
 	}
 
 	#endregion

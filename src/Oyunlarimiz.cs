@@ -44,26 +44,26 @@ public class Oyunlarimiz : MonoBehaviour {
     /// </summary>
     bool gosterebilirMİ()
     {
-        if (ES2.Exists("oyunlarimiz") == false || ES2.Exists("oyunGosterim") == false)
+        if (ES2.Exists(Db.oyunlarimiz) == false || ES2.Exists(Db.oyunlarimizGosterim) == false)
             return true;
 
         // Needs both the interval to have passed since the last banner and the automatic show
         // count to be under the limit.
-        return Custom.IsPassTime(ES2.Load<long>("oyunlarimiz"),interval) && gosterimSayisiTamam();
+        return Custom.IsPassTime(ES2.Load<long>(Db.oyunlarimiz),interval) && gosterimSayisiTamam();
     }
     bool gosterimSayisiTamam() // max gosterim yediyse otomatik goremez
     {
-        return ES2.Exists("oyunGosterim") == false || ES2.Load<int>("oyunGosterim") < max_gosterim;
+        return ES2.Exists(Db.oyunlarimizGosterim) == false || ES2.Load<int>(Db.oyunlarimizGosterim) < max_gosterim;
     }
     void Gosterdim()
     {
-        ES2.Save(Custom.UtcTimestampNow(), "oyunlarimiz");
+        ES2.Save(Custom.UtcTimestampNow(), Db.oyunlarimiz);
         if(otomatik_goster == true)
         {
             // The count starts at 0 each session, so the saved value is overwritten by this
             // session's count and not added to.
             gosterim_sayisi += 1;
-            ES2.Save(gosterim_sayisi, "oyunGosterim");
+            ES2.Save(gosterim_sayisi, Db.oyunlarimizGosterim);
         }
     }
     #endregion
