@@ -400,7 +400,7 @@ public class AdManager : MonoBehaviour {
         {
             // Also true while a load is still running, so callers can offer the video before it
             // has finished caching.
-            return (rewardedAdReady || odulluReklamCekiyorum)? true : false;
+            return rewardedAdReady || odulluReklamCekiyorum;
         }
     }
 

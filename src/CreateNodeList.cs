@@ -118,9 +118,6 @@ public class CreateNodeList : MonoBehaviour
             } // end if
             else
             {
-                // The new array is at once replaced by the shared tracks array, so the first
-                // allocation is discarded.
-                newObjectList = new Track[GameManager.Instance.tracks.Length];
                 newObjectList = GameManager.Instance.tracks;
             } // end else
             objects = newObjectList;

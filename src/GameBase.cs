@@ -70,7 +70,7 @@ public class GameBase : GameSettings
 	{
 		get
 		{
-			if (!(mode == null) && mode.levelValues != null)
+			if (mode != null && mode.levelValues != null)
 			{
 				return mode.levelValues;
 			}
@@ -519,12 +519,11 @@ public class GameBase : GameSettings
 		{
 			return null;
 		}
-		UIAtlas[] array = atlases;
-		foreach (UIAtlas uIAtlas in array)
+		foreach (UIAtlas atlas in atlases)
 		{
-			if (uIAtlas.GetListOfSprites().Contains(spritename))
+			if (atlas.GetListOfSprites().Contains(spritename))
 			{
-				return uIAtlas;
+				return atlas;
 			}
 		}
 		return null;

@@ -67,7 +67,7 @@ public class Mode
     {
         challengerGame.mission.targetScore = Custom.GetMaxScore(challengerGame.mission.missionType, challengerGame.mission.targetScore, _score);
         if (challengerGame.mission.missionType.Equals(MissionType.TimeTrial))
-            challengerGame.mission.visualTargetScore = (float)challengerGame.mission.targetScore / 1000f;
+            challengerGame.mission.visualTargetScore = challengerGame.mission.targetScore / 1000f;
 
         replayData = _replayData;
 

@@ -713,12 +713,11 @@ public class GameSettings : MonoBehaviour
 	/// </summary>
 	public string GetLeaderboardId(ScoreType _scoreType, string _sceneName)
 	{
-		List<Leaderboard> list = leaderboards;
-		foreach (Leaderboard item in list)
+		foreach (Leaderboard leaderboard in leaderboards)
 		{
-			if (item.scoreType.Equals(_scoreType) && item.sceneName.Equals(_sceneName))
+			if (leaderboard.scoreType.Equals(_scoreType) && leaderboard.sceneName.Equals(_sceneName))
 			{
-				return item.leaderboardId;
+				return leaderboard.leaderboardId;
 			}
 		}
 		return null;

@@ -58,7 +58,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			maxEngine = float.Parse (vehicle.upgrades [totalLength].garageEngine);
 		}
 
-		float calcEngine = (float) garageEngine * 100.0f / maxEngine;
+		float calcEngine = garageEngine * 100.0f / maxEngine;
 		calcEngine = calcEngine * 0.01f;
 		TweenFill.Begin (engine.defaultFill.gameObject, 0.3f, calcEngine).delay = 0.1f;
 		engine.specVal.text = spec.garageEngine;
@@ -69,7 +69,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			maxTorque = float.Parse (vehicle.upgrades [totalLength].garageTorque);
 		}
 
-		float calcTorque = (float) garageTorque * 100.0f / maxTorque;
+		float calcTorque = garageTorque * 100.0f / maxTorque;
 		calcTorque = calcTorque * 0.01f;
 		TweenFill.Begin (torque.defaultFill.gameObject, 0.3f, calcTorque).delay = 0.1f;
 		torque.specVal.text = spec.garageTorque;
@@ -80,7 +80,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			maxTire = float.Parse (vehicle.upgrades [totalLength].garageTire);
 		}
 
-		float calcTire = (float) garageTire * 100.0f / maxTire;
+		float calcTire = garageTire * 100.0f / maxTire;
 		calcTire = calcTire * 0.01f;
 		TweenFill.Begin (tire.defaultFill.gameObject, 0.3f, calcTire).delay = 0.1f;
 		tire.specVal.text = spec.garageTire;
@@ -91,7 +91,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			maxChasis = float.Parse (vehicle.upgrades [totalLength].garageChasis);
 		}
 		
-		float calcChasis = (float) garageChasis * 100.0f / maxChasis;
+		float calcChasis = garageChasis * 100.0f / maxChasis;
 		calcChasis = calcChasis * 0.01f;
 		TweenFill.Begin (chasis.defaultFill.gameObject, 0.3f, calcChasis).delay = 0.1f;
 		chasis.specVal.text = spec.garageChasis;
@@ -103,7 +103,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			// engine
 			int engineInd = indice + 1;
 			float calcEngineUpgrade = float.Parse(vehicle.upgrades[engineInd].garageEngine);
-			float calcEngineUpgradet = (float) calcEngineUpgrade * 100.0f / maxEngine;
+			float calcEngineUpgradet = calcEngineUpgrade * 100.0f / maxEngine;
 			calcEngineUpgradet = calcEngineUpgradet * 0.01f;
 			TweenFill.Begin (engine.upgradeFill.gameObject, 0.3f, calcEngineUpgradet).delay = 0.11f;
 			engine.specVal.text = vehicle.upgrades[engineInd].garageEngine;
@@ -111,7 +111,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			// torque
 			int torqueInd = indice + 1;
 			float calcTorqueUpgrade = float.Parse(vehicle.upgrades[torqueInd].garageTorque);
-			float calcTorqueUpgradet = (float) calcTorqueUpgrade * 100.0f / maxTorque;
+			float calcTorqueUpgradet = calcTorqueUpgrade * 100.0f / maxTorque;
 			calcTorqueUpgradet = calcTorqueUpgradet * 0.01f;
 			TweenFill.Begin (torque.upgradeFill.gameObject, 0.3f, calcTorqueUpgradet).delay = 0.11f;
 			torque.specVal.text = vehicle.upgrades[torqueInd].garageTorque;
@@ -119,7 +119,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			// tire
 			int tireInd = indice + 1;
 			float calcTireUpgrade = float.Parse(vehicle.upgrades[tireInd].garageTire);
-			float calcTireUpgradet = (float) calcTireUpgrade * 100.0f / maxTire;
+			float calcTireUpgradet = calcTireUpgrade * 100.0f / maxTire;
 			calcTireUpgradet = calcTireUpgradet * 0.01f;
 			TweenFill.Begin (tire.upgradeFill.gameObject, 0.3f, calcTireUpgradet).delay = 0.11f;
 			tire.specVal.text = vehicle.upgrades[tireInd].garageTire;
@@ -127,7 +127,7 @@ public class GarageVehicleSpecs : MonoBehaviour {
 			//chasis
 			int chasisInd = indice + 1;
 			float calcChasisUpgrade = float.Parse(vehicle.upgrades[chasisInd].garageChasis);
-			float calcChasisUpgradet = (float) calcChasisUpgrade * 100.0f / maxChasis;
+			float calcChasisUpgradet = calcChasisUpgrade * 100.0f / maxChasis;
 			calcChasisUpgradet = calcChasisUpgradet * 0.01f;
 			TweenFill.Begin (chasis.upgradeFill.gameObject, 0.3f, calcChasisUpgradet).delay = 0.11f;
 			chasis.specVal.text = vehicle.upgrades[chasisInd].garageChasis;

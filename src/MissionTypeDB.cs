@@ -48,9 +48,7 @@ public class MissionTypeDB : ScriptableObject {
 	
 	void RemoveNullObjects()
 	{
-		List<MissionTypeObj> all = new List<MissionTypeObj>();
-		
-		all = allMissionTypes.missionTypes;
+		List<MissionTypeObj> all = allMissionTypes.missionTypes;
 		int index = 0;
 		// Iterates a copy while removing from the live list; index only advances on kept items so
 		// it stays aligned after removals.

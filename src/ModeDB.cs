@@ -38,9 +38,7 @@ public class ModeDB : ScriptableObject
 	
 	void RemoveNullObjects()
 	{
-		List<ModeObj> all = new List<ModeObj>();
-		
-		all = allModes.modes;
+		List<ModeObj> all = allModes.modes;
 		int index = 0;
 		// Walks a snapshot while deleting; index skips forward only for kept entries, e.g.
 		// [a,null,b] removes at 1 then b sits at 1.

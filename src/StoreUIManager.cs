@@ -66,10 +66,7 @@ public class StoreUIManager : MonoBehaviour
         StoreManager.Instance.GetProducts();
         // Polls every frame until the store manager stops fetching; if that flag never clears,
         // RefreshStore is never called and the loading overlay stays up.
-        yield return new WaitWhile(() => {
-            bool b = true;
-           return StoreManager.Instance.urunCekiyorum == b;
-        });
+        yield return new WaitWhile(() => StoreManager.Instance.urunCekiyorum);
      
 
         // A null or empty product list counts as a failure and sends the player back.

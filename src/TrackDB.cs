@@ -50,9 +50,7 @@ public class TrackDB : ScriptableObject
 	
 	void RemoveNullObjects()
 	{
-		List<TrackObj> all = new List<TrackObj>();
-		
-		all = allTracks.tracks;
+		List<TrackObj> all = allTracks.tracks;
 		int index = 0;
 		// A copy is enumerated because removing from the list being iterated would throw.
 		foreach (TrackObj trackObj in allTracks.tracks.ToArray())

@@ -553,9 +553,9 @@ public class VehicleCamera : MonoBehaviour
         cp.y = 0;
         float magnitude = cp.sqrMagnitude;
 
-        bool isVelocityReleavent = magnitude > 1f && true;
+        bool isVelocityRelevant = magnitude > 1f;
 
-        if (isVelocityReleavent)
+        if (isVelocityRelevant)
         {
             if (positive > 0)
             {
