@@ -345,26 +345,26 @@ public class GameBase : GameSettings
 		levelValues.aiCount = 0;
 		// A countdown above zero makes HasCountDownTimer report true for the demo.
 		levelValues.countDownTimer = 700f;
-		Mission[] array = new Mission[5];
-		array[0] = new Mission();
-		array[0].id = "regular1";
-		array[0].missionType = MissionType.Distance;
-		array[1] = new Mission();
-		array[1].id = "regular2";
-		array[1].missionType = MissionType.Survival;
-		array[2] = new Mission();
-		array[2].id = "regular3";
-		array[2].missionType = MissionType.Overtake;
+		Mission[] missions = new Mission[5];
+		missions[0] = new Mission();
+		missions[0].id = "regular1";
+		missions[0].missionType = MissionType.Distance;
+		missions[1] = new Mission();
+		missions[1].id = "regular2";
+		missions[1].missionType = MissionType.Survival;
+		missions[2] = new Mission();
+		missions[2].id = "regular3";
+		missions[2].missionType = MissionType.Overtake;
 		// Only the overtake mission gets a target score; hasTargetScore reads index 0 only, so it
 		// stays false for this set.
-		array[2].targetScore = 100L;
-		array[3] = new Mission();
-		array[3].id = "regular4";
-		array[3].missionType = MissionType.Classic;
-		array[4] = new Mission();
-		array[4].id = "regular5";
-		array[4].missionType = MissionType.TimeTrial;
-		mode = new Demo(levelValues, array);
+		missions[2].targetScore = 100L;
+		missions[3] = new Mission();
+		missions[3].id = "regular4";
+		missions[3].missionType = MissionType.Classic;
+		missions[4] = new Mission();
+		missions[4].id = "regular5";
+		missions[4].missionType = MissionType.TimeTrial;
+		mode = new Demo(levelValues, missions);
 		mode.modeCore = new ModeCore();
 		mode.modeCore.modeType = typeof(Rally);
 		isGameReady = true;
@@ -399,36 +399,36 @@ public class GameBase : GameSettings
 		levelValues.laps = modeTrackInfo.laps;
 		levelValues.countDownTimer = modeTrackInfo.startTime;
 		levelValues.bonusStageTimer = modeTrackInfo.bonusStageTimer;
-		Mission[] array = new Mission[5];
-		array[0] = new Mission();
-		array[0].id = "regular1";
-		array[0].missionType = MissionType.Distance;
-		array[1] = new Mission();
-		array[1].id = "regular2";
-		array[1].missionType = MissionType.Survival;
-		array[2] = new Mission();
-		array[2].id = "regular3";
-		array[2].missionType = MissionType.Overtake;
-		array[2].targetScore = 100L;
-		array[3] = new Mission();
-		array[3].id = "regular4";
-		array[3].missionType = MissionType.Classic;
-		array[4] = new Mission();
-		array[4].id = "regular5";
-		array[4].missionType = MissionType.TimeTrial;
+		Mission[] missions = new Mission[5];
+		missions[0] = new Mission();
+		missions[0].id = "regular1";
+		missions[0].missionType = MissionType.Distance;
+		missions[1] = new Mission();
+		missions[1].id = "regular2";
+		missions[1].missionType = MissionType.Survival;
+		missions[2] = new Mission();
+		missions[2].id = "regular3";
+		missions[2].missionType = MissionType.Overtake;
+		missions[2].targetScore = 100L;
+		missions[3] = new Mission();
+		missions[3].id = "regular4";
+		missions[3].missionType = MissionType.Classic;
+		missions[4] = new Mission();
+		missions[4].id = "regular5";
+		missions[4].missionType = MissionType.TimeTrial;
 		// Only Offroad, Asphalt and Rally are built. Any other type keeps the previous mode, yet
 		// the game is still marked ready.
 		if (currentModeCore.modeType.Type.Equals(typeof(Offroad)))
 		{
-			mode = new Offroad(levelValues, array, currentModeCore);
+			mode = new Offroad(levelValues, missions, currentModeCore);
 		}
 		else if (currentModeCore.modeType.Type.Equals(typeof(Asphalt)))
 		{
-			mode = new Asphalt(levelValues, array, currentModeCore);
+			mode = new Asphalt(levelValues, missions, currentModeCore);
 		}
 		else if (currentModeCore.modeType.Type.Equals(typeof(Rally)))
 		{
-			mode = new Rally(levelValues, array, currentModeCore);
+			mode = new Rally(levelValues, missions, currentModeCore);
 		}
 		isGameReady = true;
 		// Analytics failures, such as having no current vehicle, are swallowed so that they cannot
@@ -586,15 +586,15 @@ public class GameBase : GameSettings
 		{
 			Dictionary<string, object> obj = Json.decode(text) as Dictionary<string, object>;
 			ServerResponse serverResponse = new ServerResponse();
-			object value = null;
-			if (obj.TryGetValue("data", out value))
+			object data = null;
+			if (obj.TryGetValue("data", out data))
 			{
-				serverResponse.data = value as Dictionary<string, object>;
+				serverResponse.data = data as Dictionary<string, object>;
 			}
-			object value2 = null;
-			if (obj.TryGetValue("token", out value2))
+			object token = null;
+			if (obj.TryGetValue("token", out token))
 			{
-				serverResponse.token = value2 as string;
+				serverResponse.token = token as string;
 			}
 			return serverResponse;
 		}

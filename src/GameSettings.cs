@@ -461,11 +461,7 @@ public class GameSettings : MonoBehaviour
 		}
 	}
 
-	/// <summary>
-	/// The property is spelled excelentLimit but reads the excellentLimit field; renaming it means
-	/// updating every caller.
-	/// </summary>
-	public int excelentLimit
+	public int excellentLimit
 	{
 		get
 		{

@@ -213,12 +213,12 @@ internal class MenuManager : MenuUIManager
 			{
 				GameManager.menuHistory.Add(_window);
 
-				MenuWindow _window2 = new MenuWindow();
-				_window2.objsToActive = new GameObject[] { intro };
-				_window2.objsToDeactive = new GameObject[] { mainMenuPanel };
-				_window2.isPopup = false;
-				_window2.titleLocalizeKey = "intro";
-				OnMenuButtonClicked(_window2, null);
+				MenuWindow introWindow = new MenuWindow();
+				introWindow.objsToActive = new GameObject[] { intro };
+				introWindow.objsToDeactive = new GameObject[] { mainMenuPanel };
+				introWindow.isPopup = false;
+				introWindow.titleLocalizeKey = "intro";
+				OnMenuButtonClicked(introWindow, null);
 				ResetBg();
 				// The stored scale is reset with the tween so the next forward step starts from 1.
 				lastBgScale = Vector3.one;
